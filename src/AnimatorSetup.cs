@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty placeholder type.
+/// </summary>
+public class AnimatorSetup {}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Behaves exactly as a Trap.
+/// </summary>
+public class Enemy : Trap
+{
+
+}

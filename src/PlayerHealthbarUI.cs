@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Carries no behaviour of its own.
+/// </summary>
+public class PlayerHealthbarUI : MonoBehaviour
+{
+
+
+}

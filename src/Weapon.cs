@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds no members to WeaponItem.
+/// </summary>
+public class Weapon : WeaponItem
+{
+
+
+}

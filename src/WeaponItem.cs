@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds no members to BaseWeaponItem.
+/// </summary>
+public class WeaponItem : BaseWeaponItem
+{
+
+}
