@@ -25,10 +25,7 @@ public class AttackSingle : MonoBehaviour {
             Destroy(gameObject);
         }
     }
-    /// <summary>
-    /// Unity does not call a method with this name, so it never runs.
-    /// </summary>
-    void OnColliderEnter(Collider other)
+    void OnTriggerEnter(Collider other)
     {
         Debug.Log(other.gameObject.name);
 

@@ -116,8 +116,7 @@ public class FatBossController : MonoBehaviour
 
 
 		num++;
-		// Wraps after index 3, so only the first four points are visited whatever the list length.
-		if (num == 4) {
+		if (num == points.Count) {
 			num = 0;
 		}
 

@@ -14,6 +14,7 @@ public class GoHideOutAfterKillAll : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		allZombies = new List<SimpleAI> ();
+		StartCoroutine(checkZombies());
 	}
 
 	/// <summary>

@@ -86,6 +86,11 @@ public class JoysticController: MonoBehaviour {
 	/// </summary>
 	void Update () {
 		if(inputButtonsAndAxis!=null){
+			foreach (KeyValuePair<buttonAndAxisKeys,string> e in inputButtonsAndAxis) {
+				if(axisAction.ContainsKey(e.Key)) axisAction[e.Key](Input.GetAxis(e.Value));
+				if(buttonActionsDown.ContainsKey(e.Key) && Input.GetButtonDown(e.Value)) buttonActionsDown[e.Key]();
+				if(buttonActionsUp.ContainsKey(e.Key) && Input.GetButtonUp(e.Value)) buttonActionsUp[e.Key]();
+			}
 		}
 	}
 	/// <summary>

@@ -42,7 +42,6 @@ public class MoveController : MonoBehaviour
         {
             lockers = new List<Loker>();
         }
-        enabledActions = false;
         plusAllActions();
 
         forward = Vector3.forward;
@@ -57,6 +56,16 @@ public class MoveController : MonoBehaviour
     {
         if (!enabledActions)
         {
+            JoysticController joystic = LevelGameController.JousticController;
+            if (joystic == null)
+            {
+                return;
+            }
+            joystic.onAxisLX += NavMeshMoveX;
+            joystic.onAxisLY += NavMeshMoveY;
+            joystic.onAxisX += NavMeshRotate;
+            joystic.onAxisY += WeaponRotate;
+            joystic.ChangeDirrection += ChangeDirrection;
         }
 
         enabledActions = true;
@@ -232,8 +241,14 @@ public class MoveController : MonoBehaviour
 
     private void MinusAllActions()
     {
-        if (enabledActions)
+        JoysticController joystic = LevelGameController.JousticController;
+        if (enabledActions && joystic != null)
         {
+            joystic.onAxisLX -= NavMeshMoveX;
+            joystic.onAxisLY -= NavMeshMoveY;
+            joystic.onAxisX -= NavMeshRotate;
+            joystic.onAxisY -= WeaponRotate;
+            joystic.ChangeDirrection -= ChangeDirrection;
         }
 
         enabledActions = false;

@@ -21,4 +21,12 @@ public class ObjectFireTrigger : ObjectTrigger, IFireable
 	{
 		TriggerAction (wpn.gameObject);
 	}
+
+	/// <summary>
+	/// An explosion's blast passes the exploding object itself.
+	/// </summary>
+	public void OnFire (GameObject obj)
+	{
+		TriggerAction (obj);
+	}
 }

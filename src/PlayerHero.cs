@@ -298,6 +298,7 @@ public class PlayerHero : MonoBehaviour, IHitable {
 
 	public void Fire() {
 		if (currentWeapon != null) {
+			currentWeapon.TryFire();
 		}
 	}
 

@@ -86,8 +86,7 @@ public class Rat : MonoBehaviour, IFireable
                 ndests.Add(trans);
         }
 
-        // Random.Range with ints excludes the upper bound, so the last candidate is never picked.
-        nvAgent.SetDestination(ndests[Random.Range(0, ndests.Count - 1)].position);
+        nvAgent.SetDestination(ndests[Random.Range(0, ndests.Count)].position);
         nvAgent.speed = 3f;
     }
     IEnumerator RunRat()
@@ -100,8 +99,7 @@ public class Rat : MonoBehaviour, IFireable
 
         waiting = false;
         nvAgent.speed = 1f;
-        // Same int range rule: the last hole in the list is never chosen.
-        nvAgent.SetDestination(points[Random.Range(0, points.Count - 1)].position);
+        nvAgent.SetDestination(points[Random.Range(0, points.Count)].position);
     }
     IEnumerator WaitSomeTime()
     {

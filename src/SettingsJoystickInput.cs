@@ -38,6 +38,18 @@ public class SettingsJoystickInput : MonoBehaviour {
     {
         if (!stop)
         {
+            // The first joystick axis pushed past half way, or button pressed, binds the entry.
+            StackButtonSettings entry = ButtonsStack[currentIndex];
+            for (int i = 0; i < (entry.axis ? 28 : 20); i++)
+            {
+                string inputName = entry.axis ? "Axis" + (i + 1) : "Button" + i;
+                if (entry.axis ? Mathf.Abs(Input.GetAxis(inputName)) > 0.5f : Input.GetButtonDown(inputName))
+                {
+                    entry.result = inputName;
+                    StartCoroutine(WaitTime());
+                    break;
+                }
+            }
         }
     }
 
