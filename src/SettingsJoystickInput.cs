@@ -43,7 +43,7 @@ public class SettingsJoystickInput : MonoBehaviour {
             for (int i = 0; i < (entry.axis ? 28 : 20); i++)
             {
                 string inputName = entry.axis ? "Axis" + (i + 1) : "Button" + i;
-                if (entry.axis ? Mathf.Abs(Input.GetAxis(inputName)) > 0.5f : Input.GetButtonDown(inputName))
+                if (entry.axis ? Mathf.Abs(UnityEngine.Input.GetAxis(inputName)) > 0.5f : UnityEngine.Input.GetButtonDown(inputName))
                 {
                     entry.result = inputName;
                     StartCoroutine(WaitTime());

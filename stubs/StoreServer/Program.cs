@@ -1,0 +1,243 @@
+// Replacement for the store server that SendDeviceIDScript posts the device report to. It listens
+// on this machine only (127.0.0.1). The game reaches it through the machine's proxy setting
+// (http_proxy=http://127.0.0.1:PORT), so it also takes the absolute-URI request lines a proxy gets.
+// It accepts a POST on any path, prints the form fields it carries and answers 200 "OK".
+//
+// Usage: StoreServer [port] [--once]   (port also from STORE_SERVER_PORT; default 8765)
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+
+internal static class Program
+{
+    private static int Main(string[] args)
+    {
+        bool once = args.Contains("--once");
+        string portText = args.FirstOrDefault(a => a != "--once")
+            ?? Environment.GetEnvironmentVariable("STORE_SERVER_PORT")
+            ?? "8765";
+        int port;
+        if (!int.TryParse(portText, out port) || port <= 0 || port > 65535)
+        {
+            Console.Error.WriteLine("Usage: StoreServer [port] [--once]");
+            return 2;
+        }
+
+        TcpListener listener = new TcpListener(IPAddress.Loopback, port);
+        listener.Start();
+        Console.WriteLine("Store server listening on http://127.0.0.1:" + port + "/");
+
+        while (true)
+        {
+            using (TcpClient client = listener.AcceptTcpClient())
+            {
+                bool report = false;
+                try
+                {
+                    report = Serve(client.GetStream());
+                }
+                catch (Exception e) when (e is IOException || e is FormatException || e is InvalidDataException)
+                {
+                    Console.Error.WriteLine("Bad request: " + e.Message);
+                }
+                if (report && once)
+                {
+                    break;
+                }
+            }
+        }
+        listener.Stop();
+        return 0;
+    }
+
+    /// <summary>
+    /// Reads one request and answers it; true when it was a device report (a POST).
+    /// </summary>
+    private static bool Serve(Stream stream)
+    {
+        string requestLine = ReadLine(stream);
+        if (string.IsNullOrEmpty(requestLine))
+        {
+            return false;
+        }
+        string[] parts = requestLine.Split(' ');
+        if (parts.Length < 3)
+        {
+            throw new InvalidDataException("request line '" + requestLine + "'");
+        }
+
+        Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        for (string line = ReadLine(stream); !string.IsNullOrEmpty(line); line = ReadLine(stream))
+        {
+            int colon = line.IndexOf(':');
+            if (colon > 0)
+            {
+                headers[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Trim();
+            }
+        }
+
+        if (parts[0] != "POST")
+        {
+            Answer(stream, 405, "Method Not Allowed", "Only POST is accepted\n");
+            return false;
+        }
+
+        byte[] body = ReadBody(stream, headers);
+        string contentType;
+        headers.TryGetValue("Content-Type", out contentType);
+
+        Console.WriteLine("Device report: POST " + parts[1]);
+        foreach (KeyValuePair<string, string> field in ParseForm(body, contentType ?? ""))
+        {
+            Console.WriteLine("  " + field.Key + " = " + field.Value);
+        }
+        Console.Out.Flush();
+
+        Answer(stream, 200, "OK", "OK");
+        return true;
+    }
+
+    private static void Answer(Stream stream, int status, string reason, string text)
+    {
+        byte[] content = Encoding.UTF8.GetBytes(text);
+        string head = "HTTP/1.1 " + status + " " + reason + "\r\n"
+            + "Content-Type: text/plain; charset=utf-8\r\n"
+            + "Content-Length: " + content.Length + "\r\n"
+            + "Connection: close\r\n\r\n";
+        byte[] headBytes = Encoding.ASCII.GetBytes(head);
+        stream.Write(headBytes, 0, headBytes.Length);
+        stream.Write(content, 0, content.Length);
+        stream.Flush();
+    }
+
+    /// <summary>
+    /// A line up to CRLF (or LF), as Latin-1 text; null at the end of the stream.
+    /// </summary>
+    private static string ReadLine(Stream stream)
+    {
+        StringBuilder line = new StringBuilder();
+        while (true)
+        {
+            int b = stream.ReadByte();
+            if (b < 0)
+            {
+                return line.Length == 0 ? null : line.ToString();
+            }
+            if (b == '\n')
+            {
+                return line.ToString().TrimEnd('\r');
+            }
+            line.Append((char)b);
+        }
+    }
+
+    private static byte[] ReadBody(Stream stream, Dictionary<string, string> headers)
+    {
+        string value;
+        if (headers.TryGetValue("Transfer-Encoding", out value) && value.IndexOf("chunked", StringComparison.OrdinalIgnoreCase) >= 0)
+        {
+            MemoryStream body = new MemoryStream();
+            while (true)
+            {
+                string sizeLine = ReadLine(stream) ?? throw new EndOfStreamException("chunk size");
+                int size = Convert.ToInt32(sizeLine.Split(';')[0].Trim(), 16);
+                if (size == 0)
+                {
+                    while (!string.IsNullOrEmpty(ReadLine(stream)))
+                    {
+                    }
+                    return body.ToArray();
+                }
+                byte[] chunk = ReadExactly(stream, size);
+                body.Write(chunk, 0, chunk.Length);
+                ReadLine(stream);
+            }
+        }
+        if (headers.TryGetValue("Content-Length", out value))
+        {
+            return ReadExactly(stream, int.Parse(value));
+        }
+        return new byte[0];
+    }
+
+    private static byte[] ReadExactly(Stream stream, int count)
+    {
+        byte[] buffer = new byte[count];
+        stream.ReadExactly(buffer, 0, count);
+        return buffer;
+    }
+
+    /// <summary>
+    /// The fields of an x-www-form-urlencoded or multipart/form-data body; any other body is one
+    /// field named "body".
+    /// </summary>
+    private static List<KeyValuePair<string, string>> ParseForm(byte[] body, string contentType)
+    {
+        List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+        if (contentType.StartsWith("application/x-www-form-urlencoded", StringComparison.OrdinalIgnoreCase))
+        {
+            foreach (string pair in Encoding.ASCII.GetString(body).Split('&', StringSplitOptions.RemoveEmptyEntries))
+            {
+                int eq = pair.IndexOf('=');
+                string name = eq < 0 ? pair : pair.Substring(0, eq);
+                string value = eq < 0 ? "" : pair.Substring(eq + 1);
+                fields.Add(new KeyValuePair<string, string>(WebUtility.UrlDecode(name), WebUtility.UrlDecode(value)));
+            }
+            return fields;
+        }
+
+        string boundary = Parameter(contentType, "boundary");
+        if (contentType.StartsWith("multipart/form-data", StringComparison.OrdinalIgnoreCase) && boundary != null)
+        {
+            // Latin-1 keeps one char per byte, so the parts' bytes can be cut out by index.
+            string text = Encoding.Latin1.GetString(body);
+            string delimiter = "--" + boundary;
+            foreach (string part in text.Split(delimiter).Skip(1))
+            {
+                if (part.StartsWith("--"))
+                {
+                    break;
+                }
+                int headEnd = part.IndexOf("\r\n\r\n", StringComparison.Ordinal);
+                if (headEnd < 0)
+                {
+                    continue;
+                }
+                string head = part.Substring(0, headEnd);
+                string value = part.Substring(headEnd + 4);
+                if (value.EndsWith("\r\n"))
+                {
+                    value = value.Substring(0, value.Length - 2);
+                }
+                string disposition = head.Split("\r\n")
+                    .FirstOrDefault(h => h.StartsWith("Content-Disposition:", StringComparison.OrdinalIgnoreCase)) ?? "";
+                string name = Parameter(disposition, "name") ?? "";
+                fields.Add(new KeyValuePair<string, string>(name, Encoding.UTF8.GetString(Encoding.Latin1.GetBytes(value))));
+            }
+            return fields;
+        }
+
+        fields.Add(new KeyValuePair<string, string>("body", Encoding.UTF8.GetString(body)));
+        return fields;
+    }
+
+    /// <summary>
+    /// A header parameter's value (name=value or name="value"), or null.
+    /// </summary>
+    private static string Parameter(string header, string name)
+    {
+        foreach (string piece in header.Split(';').Skip(1))
+        {
+            string p = piece.Trim();
+            if (p.StartsWith(name + "=", StringComparison.OrdinalIgnoreCase))
+            {
+                return p.Substring(name.Length + 1).Trim('"');
+            }
+        }
+        return null;
+    }
+}
