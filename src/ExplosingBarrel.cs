@@ -10,8 +10,7 @@ public class ExplosingBarrel : DefaultObject
 	public float explosionTime = 3f;
 	
 	/// <summary>
-	/// Needs a BaseWeaponItem on the object for damage to apply; an Explosion alone does not supply
-	/// it.
+	/// Damage comes from the BaseWeaponItem on the object; an Explosion is one.
 	/// </summary>
 	public void OnFireTrigger (GameObject obj)
 	{
