@@ -58,6 +58,14 @@ namespace UnityEngine
         {
         }
 
+        /// <summary>
+        /// Called by the engine when an enabled behaviour goes off: disabled, or its object
+        /// deactivated. Stand-in components may override it to drop their running state.
+        /// </summary>
+        internal virtual void EngineOnDisable()
+        {
+        }
+
         public T GetComponent<T>()
         {
             return owner.GetComponent<T>();

@@ -220,6 +220,7 @@ namespace UnityEngine
             if (c.enableCalled)
             {
                 c.enableCalled = false;
+                c.EngineOnDisable();
                 if (c is MonoBehaviour script)
                 {
                     ScriptMessages.Call(script, "OnDisable");

@@ -20,19 +20,11 @@ namespace UnityEngine.AI
         private bool m_HasPath;
 
         // As in the engine, turning an agent off takes it off the nav mesh and drops its path and
-        // destination. (Behaviour.enabled has no hook for this, so the agent's own enabled wraps it.)
-        public new bool enabled
+        // destination.
+        internal override void EngineOnDisable()
         {
-            get { return base.enabled; }
-            set
-            {
-                if (base.enabled && !value)
-                {
-                    m_HasPath = false;
-                    m_Destination = NoDestination;
-                }
-                base.enabled = value;
-            }
+            m_HasPath = false;
+            m_Destination = NoDestination;
         }
 
         public float speed { get; set; } = 3.5f;
