@@ -400,8 +400,9 @@ public class SimpleAI : MonoBehaviour
                         rhelper.ragdolled = true;
                         fallDown = true;
                         StartCoroutine(partHit(wpn, area,hit));
-						// Pushes the hit body part away from the weapon at a velocity change of 6.
-						Vector3 pushDirection = (hit.point - wpn.transform.position).normalized * 6;
+						// Pushes the hit body part away from the player's gaze ray, along which shots
+						// and punches come, at a velocity change of 6.
+						Vector3 pushDirection = (hit.point - PlayerHero.instance.Raycaster.CurrentRaycast.origin).normalized * 6;
                         area.GetComponent<Rigidbody>().AddForce(pushDirection, ForceMode.VelocityChange);
 					}
                     
@@ -537,8 +538,14 @@ public class SimpleAI : MonoBehaviour
     /// </summary>
     public virtual void NextAttack()
     {
-        IHitable hitable = _target.GetComponent(typeof(IHitable)) as IHitable;
         makeAttack = false;
+        // The target may have been taken away during the swing (a wave timer clears it); the next
+        // think gives the enemy one again.
+        if (_target == null)
+        {
+            return;
+        }
+        IHitable hitable = _target.GetComponent(typeof(IHitable)) as IHitable;
         Vector3 sVec = Vector3.Slerp(myMovingControll.agent.transform.forward, attackForward, 0.5f);
         
         float angle = Vector3.Angle(sVec, _target.transform.position-myMovingControll.agent.transform.position);

@@ -283,10 +283,9 @@ public class StartGame : MonoBehaviour
     float eyesSpeed = 1.5f; 
     void openingEyes() 
     {
-        // The colour is applied before the step, so the image shows last frame's value.
-        eyes.color = new Color(0, 0, 0, eyesCoef);
         // The clamp makes eyesCoef reach exactly 0, which the equality test needs to end the fade.
         eyesCoef = Mathf.Max(0f, eyesCoef - (Time.deltaTime * eyesSpeed));
+        eyes.color = new Color(0, 0, 0, eyesCoef);
 
         if (eyesCoef == 0)
         {
@@ -296,9 +295,9 @@ public class StartGame : MonoBehaviour
 
     void closingEyes()
     {
-        eyes.color = new Color(0, 0, 0, eyesCoef);
         // The clamp makes eyesCoef reach exactly 1, which the equality test needs to end the fade.
         eyesCoef = Mathf.Min(1f, eyesCoef + (Time.deltaTime * eyesSpeed));
+        eyes.color = new Color(0, 0, 0, eyesCoef);
 
         if (eyesCoef == 1)
         {

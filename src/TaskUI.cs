@@ -68,8 +68,9 @@ public class TaskUI : MonoBehaviour {
 			int best_score = PlayerPrefs.HasKey("b_score") ? PlayerPrefs.GetInt("b_score") : last_score;
 			int best_kills = PlayerPrefs.HasKey("b_kills") ? PlayerPrefs.GetInt("b_kills") : last_kills;
 			float best_time = PlayerPrefs.HasKey("b_time")? PlayerPrefs.GetFloat("b_time") : last_time;
-			// Only a strictly higher score replaces the best; a tie keeps the earlier best.
-			if(best_score < last_score){
+			// With no best stored the last game is stored as the best; after that only a strictly
+			// higher score replaces it, and a tie keeps the earlier best.
+			if(!PlayerPrefs.HasKey("b_score") || best_score < last_score){
 				best_score = last_score;
 				best_kills = last_kills;
 				best_time = last_time;

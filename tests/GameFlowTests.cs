@@ -89,7 +89,7 @@ public class GameFlowTests : GameTest
         Assert.DoesNotContain(player.Weapons.Values, w => w.gameObject.activeSelf);
         Assert.False(player.Move.enabled);
         EngineHost.Run(4f);
-        Assert.True(intro.eyes.color.a < 0.05f);
+        Assert.Equal(0f, intro.eyes.color.a);
         EngineHost.Run(3f);
         Assert.Equal(1f, intro.eyes.color.a, 3);
         EngineHost.Run(3f);
@@ -99,6 +99,7 @@ public class GameFlowTests : GameTest
         EngineHost.Run(4f);
         Assert.False(intro.wagon.activeSelf || intro.zombie.activeSelf || intro.train.isPlaying);
         Assert.True(intro.Explosion.isPlaying);
+        Assert.Equal(1f, intro.eyes.color.a);
         Assert.NotEqual(intro.newPoint.position, player.Hero.transform.position);
 
         EngineHost.Run(2.2f);

@@ -320,6 +320,7 @@ public class InputAndHudTests : GameTest
         panel = Panel();
         panel.SetStartText();
         Assert.Equal("Last game.\nKilled: 8\nScore:12\nTime:1.5\n\nBest game.\nKilled: 8\nScore:12\nTime:1.5", panel.taskText.text);
+        Assert.Equal(12, PlayerPrefs.GetInt("b_score"));
     }
 
     [Theory]
