@@ -26,8 +26,6 @@ public class EnemyTests : GameTest
             SoundController sounds = new GameObject("Sounds").AddComponent<SoundController>();
             sounds.zombieWalk = Scenes.Sound(EngineHost.Prefab("Walk"), 1f);
             prefab = Scenes.ZombiePrefab();
-            // The engine's agents keep apart; here a zombie stops short of the player it chases.
-            prefab.GetComponent<NavMeshAgent>().stoppingDistance = 1;
             more?.Invoke();
         });
         player.Hero.ResetHealth();
@@ -80,6 +78,45 @@ public class EnemyTests : GameTest
         EngineHost.SetKey(KeyCode.Space, true);
         EngineHost.Frame();
         Assert.Equal(0.1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void WaveTimerTakingTheTargetMidSwingLetsTheZombieBiteAgain()
+    {
+        Arena();
+        SimpleAI zombie = Zombie(new Vector3(0, 0, -3), true);
+        StageTriggerWave wave = Make("Wave", go => go.AddComponent<StageTriggerWave>()).GetComponent<StageTriggerWave>();
+        wave.zombieList.Add(zombie);
+        // The first bite comes at 3.8 s, the second at 5.1 s, when the next swing begins.
+        EngineHost.Run(5.5f);
+        float health = player.Hero.Health;
+        Assert.Equal(GameConfig.PlayerStats.MaxHealth - 2, health);
+        wave.OnTimerDone();
+        EngineHost.Run(4.5f);
+        Assert.True(player.Hero.Health < health);
+    }
+
+    [Fact]
+    public void PunchOnTheRagdollTurnHitsEveryPartInReachPushesItAwayAndCoolsDown()
+    {
+        Arena();
+        SimpleAI zombie = Zombie(new Vector3(0, 0, 1.2f), true);
+        EngineHost.Frame();
+        SetStatic(typeof(SimpleAI), "nextDown", 1);
+        player.Head.localRotation = Quaternion.identity;
+        Make("Joystick", go => go.AddComponent<JoysticController>());
+        float health = zombie.Health;
+        FibrumInput.SetButton(FibrumInput.Button.B, true);
+        EngineHost.Frame();
+        FibrumInput.SetButton(FibrumInput.Button.B, false);
+        Assert.True(zombie.GetComponent<RagdollHelper>().ragdolled);
+        // Punch damage 3 on the head (times 3) and on the hips (times 1).
+        Assert.Equal(health - 12f, zombie.Health);
+        FibrumInput.SetButton(FibrumInput.Button.B, true);
+        EngineHost.Frame();
+        FibrumInput.SetButton(FibrumInput.Button.B, false);
+        Assert.Equal(health - 12f, zombie.Health);
+        Assert.Contains(zombie.GetComponentsInChildren<Rigidbody>(), body => body.velocity.z > 0);
     }
 
     [Theory]

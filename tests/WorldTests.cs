@@ -567,6 +567,9 @@ public class WorldTests : GameTest, IDisposable
             num.setX = true;
             gauge = num.transform;
             tester = At("Tester").AddComponent<AccelerTester>().transform;
+            GameObject actor = At("Actor");
+            actor.AddComponent<AnimatorIK>();
+            EngineHost.SetIKPass(actor.AddComponent<Animator>(), 0, 2);
         });
         MouseInput.onMouseDown += down;
         MouseInput.onMouseUp += up;
@@ -576,12 +579,17 @@ public class WorldTests : GameTest, IDisposable
         EngineHost.SetAxis("Mouse X", 2);
         EngineHost.SetAxis("Mouse Y", 1);
         KeyCode[] keys = { KeyCode.Space, KeyCode.Escape, KeyCode.C, KeyCode.T };
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
         foreach (bool pressed in new[] { true, false, false })
         {
             Array.ForEach(keys, k => EngineHost.SetKey(k, pressed));
             EngineHost.SetMouseButton(0, pressed);
             EngineHost.Frame();
         }
+        Console.SetOut(console);
+        Assert.Equal(3, log.ToString().Split('\n').Count(line => line.Trim() == "2"));
         MouseInput.onMouseDown -= down;
         MouseInput.onMouseUp -= up;
         EngineHost.QuitRequested -= quit;

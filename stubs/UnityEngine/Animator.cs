@@ -1,13 +1,16 @@
 // Stand-in for the game engine's Animator. There are no animation assets, so no state machine runs:
 // the parameters are kept as set, and the current state is the one last named by Play or
 // CrossFade (by the scripts, or by the host standing in for the state machine). The bones of a
-// humanoid are found as children named after them.
+// humanoid are found as children named after them. The layers whose IK pass the controller asset
+// turns on are set by the host (EngineHost.SetIKPass); each frame the animator's tick sends
+// OnAnimatorIK(layer) for each of them to the scripts on its object.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Animator : Behaviour
+    public class Animator : Behaviour, IEngineTick
     {
+        internal int[] ikLayers = new int[0];
         // Parameter values by name: bool, float, int, or true for a trigger that is set.
         private Dictionary<string, object> parameters = new Dictionary<string, object>();
         private string currentState = "";
@@ -74,6 +77,14 @@ namespace UnityEngine
             // A copy made by Instantiate starts from the controller's defaults, as in the engine,
             // not from the original's parameter values.
             parameters = new Dictionary<string, object>();
+        }
+
+        void IEngineTick.EngineTick(float deltaTime)
+        {
+            foreach (int layer in ikLayers)
+            {
+                ScriptMessages.Send(gameObject, "OnAnimatorIK", layer, SendMessageOptions.DontRequireReceiver);
+            }
         }
 
         private static Transform FindDescendant(Transform parent, string name)

@@ -84,6 +84,16 @@ namespace UnityEngine
             return go;
         }
 
+        /// <summary>
+        /// The animator controller asset's setting: the layers whose IK pass is on. Each frame after
+        /// the animator's update the engine sends OnAnimatorIK(layer) for each of them to the scripts
+        /// on the animator's object; no layers turns the pass off.
+        /// </summary>
+        public static void SetIKPass(Animator animator, params int[] layers)
+        {
+            animator.ikLayers = layers ?? new int[0];
+        }
+
         public static void SetKey(KeyCode key, bool down)
         {
             Input.SetKey(key, down);

@@ -1,7 +1,9 @@
 // Stand-in for the game engine's NavMeshAgent and NavMeshPathStatus, on flat open ground: a
 // destination gives a complete straight path at once, and each frame the agent walks its transform
 // toward it at `speed` in the horizontal plane (its height stays), turning to face the way it goes
-// at `angularSpeed`. With no path its destination reads as infinite, as in the engine.
+// at `angularSpeed`. As the engine's avoidance does, it stops short of coming within its radius plus
+// another enabled agent's radius, keeping its path. With no path its destination reads as infinite,
+// as in the engine.
 namespace UnityEngine.AI
 {
     public enum NavMeshPathStatus
@@ -108,14 +110,40 @@ namespace UnityEngine.AI
             {
                 transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(flat), angularSpeed * deltaTime);
             }
-            if (left - step <= stoppingDistance)
+            bool arrives = left - step <= stoppingDistance;
+            float travel = arrives ? Mathf.Max(0f, left - stoppingDistance) : step;
+            Vector3 direction = left > 0f ? flat / left : Vector3.zero;
+            float free = FreeTravel(position, direction, travel);
+            transform.position = position + direction * free;
+            if (arrives && free == travel)
             {
-                float travel = Mathf.Max(0f, left - stoppingDistance);
-                transform.position = position + (left > 0f ? flat / left * travel : Vector3.zero);
                 m_HasPath = false;
-                return;
             }
-            transform.position = position + flat / left * step;
+        }
+
+        // How far the agent may go along the direction, up to travel, before it comes within the sum
+        // of its and another enabled agent's radius; an agent already that close only moves away.
+        private float FreeTravel(Vector3 position, Vector3 direction, float travel)
+        {
+            foreach (Object found in EngineScene.FindActiveObjectsOfType(typeof(NavMeshAgent)))
+            {
+                NavMeshAgent other = (NavMeshAgent)found;
+                if (other == this || !other.enabled)
+                {
+                    continue;
+                }
+                Vector3 away = position - other.transform.position;
+                away.y = 0f;
+                float reach = radius + other.radius;
+                float along = Vector3.Dot(away, direction);
+                float clear = away.sqrMagnitude - reach * reach;
+                if (along >= 0f || along * along < clear)
+                {
+                    continue;
+                }
+                travel = clear <= 0f ? 0f : Mathf.Min(travel, Mathf.Max(0f, -along - Mathf.Sqrt(along * along - clear)));
+            }
+            return travel;
         }
 
         private static float HorizontalDistance(Vector3 a, Vector3 b)
