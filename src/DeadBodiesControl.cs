@@ -21,6 +21,8 @@ public class DeadBodiesControl : MonoBehaviour {
         {
             activeBodies = new List<DeadBodiesControl>();
         }
+        // Bodies destroyed since, by sinking or by a scene load, leave the list.
+        activeBodies.RemoveAll(b => b == null);
         // Example: with a max of 5 and 5 listed, the oldest is released before this one is added.
         if (activeBodies.Count > GameConfig.deadBodiesMax-1)
         {

@@ -102,7 +102,7 @@ public class FireColliderSystem : MonoBehaviour
 
 			// Objects whose layer passes this test are checked for sight triggers such as menu
 			// buttons; a hit with triggers stops the walk.
-			if ((go.layer & ~UILayerMask.value) > 0) {
+			if (((1 << go.layer) & ~UILayerMask.value) != 0) {
 
 				var allSightTriggers = go.GetComponents<BaseSightTrigger> ();
 

@@ -35,10 +35,12 @@ public class HitPart : DefaultObject
 		}
 
 		if (health > 0) {
-			if (health<=0  && helmet != null) {
+			// A hit that leaves the part standing knocks its helmet off, once.
+			if (helmet != null) {
 				var rb = helmet.AddComponent<Rigidbody> ();
 				rb.AddForce (-(PlayerHero.instance.transform.position - helmet.transform.position).normalized * 20);
 				helmet.transform.parent =null;
+				helmet = null;
 			}
 		}else if (dieOnHit) {
 

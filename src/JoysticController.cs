@@ -133,8 +133,9 @@ public class JoysticController: MonoBehaviour {
 			StreamReader e = new StreamReader(Application.persistentDataPath + "/JoysticButtonsAndAxis.sv");
 			Debug.Log(Application.persistentDataPath + "/JoysticButtonsAndAxis.sv");
 			string s = e.ReadToEnd();
-			inputJoystic = XmlUtility.XmlStr2Obj<InputJoystic>(s);
+			// Closed before the reading of the mapping can fail, so the fallback can write the file.
 			e.Close();
+			inputJoystic = XmlUtility.XmlStr2Obj<InputJoystic>(s);
 			InputJoysticToInputButtonsAndAxis();
 			Debug.Log("Data file found");
 		}catch(System.Exception){

@@ -178,7 +178,9 @@ if(joysticToMove != null){
 		// pairs match.
 		condionalCounter = 0;
 
-		joysticToMove.transform.localPosition = startPositionJoysticVizual;
+		if(joysticToMove != null){
+			joysticToMove.transform.localPosition = startPositionJoysticVizual;
+		}
 		if(axis == Axis.left){
 			LevelGameController.JousticController.onAxisLX -=getXAxis;
 			LevelGameController.JousticController.onAxisLY -=getYAxis;

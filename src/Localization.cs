@@ -51,7 +51,8 @@ public class Localization : MonoBehaviour {
                     }
                     // A duplicate key throws ArgumentException.
                     strings.Add(values[0],i);
-                    for (int j = 0; j < languages.Length || j < values.Length; j++)
+                    // A row's cells past the table's width are dropped; missing cells stay empty.
+                    for (int j = 0; j < this.values.GetLength(1) && j < values.Length; j++)
                     {
                         this.values[i,j] = values[j];
                     }
@@ -60,7 +61,8 @@ public class Localization : MonoBehaviour {
         }
 
         /// <summary>
-        /// An unknown key or language returns the key itself, so untranslated text shows unchanged.
+        /// An unknown key or language, or an empty cell, returns the key itself, so untranslated text
+        /// shows unchanged.
         /// </summary>
         public string GetString(string key, SystemLanguage lang)
         {
@@ -72,7 +74,7 @@ public class Localization : MonoBehaviour {
             {
                 return key;
             }
-            return values[strings[key], langsInt[lang]];
+            return values[strings[key], langsInt[lang]] ?? key;
         }
     }
 

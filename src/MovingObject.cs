@@ -60,6 +60,8 @@ public class MovingObject : MonoBehaviour {
 		if (agent != null && _animator != null && zombieStats != null && obstacle != null) {
 			stats = zombieStats;			
 			enabled = true;
+			// Aligns the animator height after 0.1 s.
+			StartCoroutine (setPositionanimator ());
 		} else {
 			if (agent == null) {
 				Debug.LogWarning ("Warning! No navMeshAggent In Enemy :" + gameObject.name);
@@ -67,13 +69,14 @@ public class MovingObject : MonoBehaviour {
 			if (_animator == null) {
 				Debug.LogWarning ("Warning! No animator In Enemy :" + gameObject.name);
 			}
-			if (stats == null) {
+			if (zombieStats == null) {
 				Debug.LogWarning ("Warning! No stats In Enemy Move:" + gameObject.name);
+			}
+			if (obstacle == null) {
+				Debug.LogWarning ("Warning! No navMeshObstacle In Enemy :" + gameObject.name);
 			}
 			enabled = false;
 		}
-		// Started in either case; it aligns the animator height after 0.1 s.
-		StartCoroutine (setPositionanimator ());
 	}
 
 	private System.Collections.IEnumerator setPositionanimator() {
@@ -121,14 +124,15 @@ public class MovingObject : MonoBehaviour {
 				_targetSpeed = stats.Speed;
 			}
 			Quaternion _turnaround;
-			_turnaround = Quaternion.LookRotation(agent.transform.position - _animator.transform.position);
-			_animator.transform.rotation = Quaternion.Slerp(_animator.transform.rotation, _turnaround, stats.RotationSpeed * Time.deltaTime);
+			// With the animator on the agent there is no way to face, so it keeps its heading.
+			if (agent.transform.position != _animator.transform.position) {
+				_turnaround = Quaternion.LookRotation(agent.transform.position - _animator.transform.position);
+				_animator.transform.rotation = Quaternion.Slerp(_animator.transform.rotation, _turnaround, stats.RotationSpeed * Time.deltaTime);
+			}
 			// Keeps only the yaw, so the model stays upright.
 			_animator.transform.eulerAngles = new Vector3 (0, _animator.transform.eulerAngles.y, 0);
-			if (_currentSpeed != _targetSpeed) {
-				// Ramps toward the target speed at 2 units per second.
-				_currentSpeed += 2*(_currentSpeed > _targetSpeed ? -1 : 1) * Time.deltaTime;
-			}
+			// Ramps toward the target speed at 2 units per second and stops on it.
+			_currentSpeed = Mathf.MoveTowards(_currentSpeed, _targetSpeed, 2 * Time.deltaTime);
 			agent.speed = needRun ? stats.Speed : 0;
 			if (target != null) {
 				// Re-targets every frame so a moving target is followed.
@@ -153,10 +157,8 @@ public class MovingObject : MonoBehaviour {
 		_canMove = true;
 		if (_target != null) {
 			NavMeshAgent otherMovingObject = _target.GetComponent <NavMeshAgent>();
-			if (otherMovingObject != null) {
-				// If the new target has no NavMeshAgent, the earlier radius is kept.
-				navMeshOfOtherTarget = otherMovingObject.radius;
-			}
+			// A target with no NavMeshAgent adds no radius.
+			navMeshOfOtherTarget = otherMovingObject != null ? otherMovingObject.radius : 0;
 			target = _target;
 			agent.SetDestination(_target.position);
 		}else {

@@ -53,13 +53,17 @@ public class PlayerHero : MonoBehaviour, IHitable {
 			return _health;
 		}
 		set {
+			// A dead player takes no more damage.
+			if (value <= _health && IsDead) {
+				return;
+			}
 			// The regen timer restarts only on the first hit taken at full health; later hits
 			// leave it running.
 			if (value < _health && _health == Stats.MaxHealth) {
 				_recoveryTimer = Stats.FullHealthRegenTime;
 			}
 			_health = value;
-			// Died runs on every set to zero or below, not only the first.
+			// Died runs once, on the set that takes health to zero or below.
 			if (_health <= 0) {
 				Died ();
 			} else if (bloodImage != null) {
@@ -206,7 +210,8 @@ public class PlayerHero : MonoBehaviour, IHitable {
 		}
 
 		Vector3 currentPos = transform.position;
-		float currentSpeed = Vector3.Distance (lastPos, currentPos) / Time.deltaTime;
+		// A frame with no time passing (time scale 0) counts as standing still.
+		float currentSpeed = Time.deltaTime > 0 ? Vector3.Distance (lastPos, currentPos) / Time.deltaTime : 0;
 		lastPos = currentPos;
 		weaponHolder.OnSpeedChange (currentSpeed);
 		checkPlayerMove (currentSpeed);

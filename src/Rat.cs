@@ -85,6 +85,9 @@ public class Rat : MonoBehaviour, IFireable
             if (Vector3.Distance(LocalLastShoot, trans.position) > radius) 
                 ndests.Add(trans);
         }
+        // With every hole near the shot the rat runs to any of them.
+        if (ndests.Count == 0)
+            ndests.AddRange(points);
 
         nvAgent.SetDestination(ndests[Random.Range(0, ndests.Count)].position);
         nvAgent.speed = 3f;

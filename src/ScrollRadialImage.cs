@@ -71,8 +71,13 @@ public class ScrollRadialImage : MonoBehaviour
 	private void changeMesh()
 	{
 		float newRange = range * 360;
-		// Whole 60 degree steps, clamped 0..6; range 0.5 gives 180 degrees and count 3.
-		int count = Mathf.Clamp((int)(newRange/60), 0, 6) ;
+		// The outline points before the sweep's end: range 0.5 gives 180 degrees and count 3 (the
+		// top middle and the corners at 45 and 135).
+		int count = System.Array.FindAll(angles, a => a < newRange).Length;
+		// A new count is a new shape; the old triangles must not point past the new vertices.
+		if (count != lastCount) {
+			viewedModel.Clear();
+		}
 	
 		// если одно деление - отрисовываем один треугольник
 		if (count == 1) {
@@ -83,7 +88,7 @@ public class ScrollRadialImage : MonoBehaviour
 			viewedModel.vertices = vertices;
 
 			Vector2[] newUVs=new Vector2[3];
-			newUVs[0] = new Vector2(0.5f, 1);
+			newUVs[0] = new Vector2(0.5f, 0);
 			newUVs[1] = uvs[0];
 			newUVs[2] = findUVPointRad(newRange);
 			viewedModel.uv = newUVs;
@@ -119,7 +124,7 @@ public class ScrollRadialImage : MonoBehaviour
 			if(count!=lastCount){
                     newUVs = new Vector2[count + 3];
 
-				newUVs [0] = new Vector2 (0.5f, 1);
+				newUVs [0] = new Vector2 (0.5f, 0);
 				for (int i = 0; i < count; i++)
 					newUVs [i + 1] = uvs [i];
 				newUVs [count + 1] = findUVPointRad (newRange);
@@ -148,7 +153,7 @@ public class ScrollRadialImage : MonoBehaviour
 			viewedModel.uv = newUVs;
 		}
 		else {
-			// Below 60 degrees the mesh is emptied and nothing is drawn.
+			// At 0 degrees the mesh is emptied and nothing is drawn.
 			Vector3[] vertices = new Vector3[0];
 			viewedModel.vertices = vertices;
 		}

@@ -8,6 +8,11 @@ public class ShowForSecond : MonoBehaviour {
 	void Start () {
 	
 	}
+
+	// Deactivating the object stops a waiting Off, so each showing counts anew.
+	void OnEnable () {
+		startCor = true;
+	}
 	
 	// Update is called once per frame
 	void Update () {
@@ -20,8 +25,8 @@ public class ShowForSecond : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Hides the object 1.4 seconds after it shows; disabling stops the coroutine, so startCor is
-	/// reset by OnEnable-less paths only if it runs through.
+	/// Hides the object 1.4 seconds after it shows; disabling stops the coroutine, and OnEnable
+	/// lets the next showing start it again.
 	/// </summary>
 	IEnumerator Off ()
 	{

@@ -37,13 +37,16 @@ public class ShowPath : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Casts backward from the aim object and, at the first Ground hit, rebuilds a flat arrow
+	/// Casts backward from the aim object and, at the nearest Ground hit, rebuilds a flat arrow
 	/// triangle pointing from here to the hit.
 	/// </summary>
 	void RemakeMesh() {
 		Ray ray = new Ray (aim.transform.position, -aim.transform.forward);
 
-		foreach (var hit in Physics.RaycastAll(ray)) {
+		// RaycastAll returns hits in no set order; nearest first.
+		RaycastHit[] hits = Physics.RaycastAll(ray);
+		System.Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
+		foreach (var hit in hits) {
 			if(hit.transform.tag=="Ground"){
 
 				// Rebuilds only after the hit moves more than 0.2 units, or on the first hit while

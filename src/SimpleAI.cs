@@ -263,7 +263,7 @@ public class SimpleAI : MonoBehaviour
 
     private void Update()
     {
-        if (newBlendPose != oldBlendPose)
+        if (newBlendPose != oldBlendPose && animator != null)
         {
             // Moves BlendPose at 0.3 units per second; e.g. from 0.2 to 0.8 takes 2 seconds. A gap
             // smaller than one frame's step snaps to the target.
@@ -424,10 +424,10 @@ public class SimpleAI : MonoBehaviour
     private IEnumerator waitSomeTimeToUp()
     {
         yield return new WaitForSeconds(UnityEngine.Random.value);
-        // made is never set true in the shown code, so this branch always runs.
+        // Several wake-ups may be queued; only the first one rouses the enemy.
         if (!made)
         {
-            made = false;
+            made = true;
             isAgressiveToPlayer = true;
             Target = targetCheck(_target);
             if (animator != null)
@@ -694,6 +694,7 @@ private IEnumerator AfterAttack()
     
     public virtual void upZombieAndGoToNewAim(Transform aim)
     {
+        goToThisAimAfterUp = aim;
         if (!isAgressiveToPlayer)
         {
             StartCoroutine(waitSomeTimeToUp());

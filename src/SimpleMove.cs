@@ -51,6 +51,8 @@ public class SimpleMove : MonoBehaviour
         {
             stats = zombieStats;
             enabled = true;
+            // Puts the animator's height on the agent's height after a short delay.
+            StartCoroutine(setPositionAnimator());
         }
         else
         {
@@ -70,8 +72,6 @@ public class SimpleMove : MonoBehaviour
             }
             enabled = false;
         }
-        // Puts the animator's height on the agent's height after a short delay.
-        StartCoroutine(setPositionAnimator());
     }
 
     private IEnumerator setPositionAnimator()
@@ -143,13 +143,11 @@ public class SimpleMove : MonoBehaviour
     
     public void MoveTo(Transform _target)
     {
+        _canMove = true;
         if(_target != null)
         {
             NavMeshAgent otherAgent = _target.GetComponent<NavMeshAgent>();
-            if (otherAgent != null)
-            {
-                navMeshOfOtherTarget = otherAgent.radius;
-            }
+            navMeshOfOtherTarget = otherAgent != null ? otherAgent.radius : 0;
             target = _target;
             animator.SetFloat("Speed", 0.4f);
             animator.speed = speedCoef;
@@ -167,6 +165,5 @@ public class SimpleMove : MonoBehaviour
         {
             StopMove();
         }
-        _canMove = true;
     }
 }

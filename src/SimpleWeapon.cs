@@ -96,8 +96,13 @@ public class SimpleWeapon : MonoBehaviour
     protected void ManualFireStart()
     {
         isManualInput = true;
-        // Stops any pending auto-fire so manual and automatic fire do not overlap.
+        // Stops any pending auto-fire so manual and automatic fire do not overlap; the stopped
+        // cycle never reaches its end, so it gives canFire back here.
         StopCoroutine("WaitAndFire");
+        canFire = true;
+        // A burst still running from an earlier press is stopped, so only one loop fires.
+        if (manualC != null)
+            StopCoroutine(manualC);
         manualC = StartCoroutine(ManualFireCoroutine());
     }
 
@@ -144,7 +149,7 @@ public class SimpleWeapon : MonoBehaviour
     public void TryFire()
     {
         if(canFire && !isManualInput)
-            StartCoroutine(WaitAndFire());
+            StartCoroutine("WaitAndFire");
     }
 
     /// <summary>
@@ -201,8 +206,10 @@ public class SimpleWeapon : MonoBehaviour
 
     public void Punch(){
         if (!cantMakePunch){
-            // Used only to read Punch stats and identify the hit source; it is not a scene weapon.
-            SimpleWeapon punch = new SimpleWeapon();
+            // A switched-off weapon on this object, only to carry the Punch stats and identify the
+            // hit source; it goes when the cooldown ends.
+            SimpleWeapon punch = gameObject.AddComponent<SimpleWeapon>();
+            punch.offWeapon();
             punch.Type = WeaponType.Punch;
             // The sphere cast takes no layer mask, unlike shooting, so every collider along the
             // short path is considered.
@@ -225,6 +232,7 @@ public class SimpleWeapon : MonoBehaviour
     private IEnumerator reloadPunch(SimpleWeapon punch){
         yield return new WaitForSeconds(punch.Stats.ReloadTime);
         cantMakePunch = false;
+        Destroy(punch);
     }
 
     private float soundRadius = 0f;

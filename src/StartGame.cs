@@ -254,21 +254,21 @@ public class StartGame : MonoBehaviour
         // The schedule is checked every 0.1 s. Each check starts a new coroutine, which keeps the
         // loop going.
         yield return new WaitForSeconds(0.1f);
-        float rem = 0;
+        List<float> rem = new List<float>();
         foreach (var key in chainOfEvents.Keys)
         {
             if(key <= mainTimer)
             {
                 chainOfEvents[key]();
-                rem = key;
+                rem.Add(key);
             } 
         }
 
 
         // Removal happens after the loop, because changing a Dictionary while enumerating its keys
-        // throws.
-        if (rem != 0)
-            chainOfEvents.Remove(rem);
+        // throws. Every event that fired goes, so none fires twice.
+        foreach (var key in rem)
+            chainOfEvents.Remove(key);
 
 
         StartCoroutine(CutSceneUpdate());

@@ -42,9 +42,9 @@ public class TimeTriggerUI : MonoBehaviour
 
         if(up)
         {
-            // Alpha rises toward 255 at 0.2 per scaled second; Color alpha above 1 just shows as
-            // fully opaque.
-            if(current < 255.0f)
+            // Alpha rises to 1, fully opaque, over the first half of the budget and falls back
+            // over the second.
+            if(current < 1.0f)
             {
                 current += speed * Time.deltaTime;
             }
@@ -115,6 +115,7 @@ public class TimeTriggerUI : MonoBehaviour
     {
         // The time argument is not used; how long the effect lasts comes only from timeSlow.
         Time.timeScale = 0.1f;
+        speed = 2f / timeSlow;
         up = true;
         SetSoundsSpeed(0.1f);
     }

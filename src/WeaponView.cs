@@ -30,13 +30,20 @@ public class WeaponView : MonoBehaviour
             shootTest.OnShoot();
         }
     }
+    private Coroutine reloadSound;
+
     public void OnReload()
     {
-        StartCoroutine(Reload());
+        reloadSound = StartCoroutine(Reload());
     }
 
     public void OnStopReload()
     {
+        // A reload stopped before its sound's delay gets no sound.
+        if (reloadSound != null)
+        {
+            StopCoroutine(reloadSound);
+        }
         if (reload != null)
         {
             reload.Stop();
@@ -61,8 +68,8 @@ public class WeaponView : MonoBehaviour
 
     IEnumerator Reload()
     {
-	    // The reload sound waits reloadTimeToStartSound seconds. OnStopReload stops only a sound
-	    // that is already playing.
+	    // The reload sound waits reloadTimeToStartSound seconds. OnStopReload stops the wait or
+	    // the sound.
 	    yield return new WaitForSeconds(reloadTimeToStartSound);
         if (reload != null)
         {

@@ -10,7 +10,7 @@ namespace UnityEngine
         internal readonly MonoBehaviour owner;
         internal readonly IEnumerator routine;
 
-        // The method name, only for a coroutine started by name (the game starts none that way).
+        // The method name, only for a coroutine started by name.
         internal string methodName;
 
         internal bool finished;

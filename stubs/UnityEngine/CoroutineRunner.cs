@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         private static readonly List<Coroutine> running = new List<Coroutine>();
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName = null)
         {
             if (routine == null)
             {
@@ -27,6 +27,7 @@ namespace UnityEngine
                 return null;
             }
             Coroutine co = new Coroutine(owner, routine);
+            co.methodName = methodName;
             running.Add(co);
             Step(co);
             return co;
@@ -190,6 +191,15 @@ namespace UnityEngine
                 {
                     co.finished = true;
                 }
+            }
+        }
+
+        /// <summary>Ends one coroutine, as StopAll and StopByName do.</summary>
+        internal static void Stop(Coroutine co)
+        {
+            if (co != null)
+            {
+                co.finished = true;
             }
         }
 

@@ -3,6 +3,7 @@
 // the ones sent by SendMessage) by reflection, on any access level. Coroutines run on the
 // engine's frames (see CoroutineRunner) and stop when the object is deactivated or destroyed.
 using System.Collections;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -18,13 +19,38 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// Starts the script's method of that name (it takes no parameters) as a coroutine that
+        /// StopCoroutine(methodName) can stop.
+        /// </summary>
+        public Coroutine StartCoroutine(string methodName)
+        {
+            MethodInfo method = null;
+            for (System.Type type = GetType(); method == null && type != null; type = type.BaseType)
+            {
+                method = type.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
+            }
+            if (method == null)
+            {
+                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                return null;
+            }
+            return CoroutineRunner.Start(this, (IEnumerator)method.Invoke(this, null), methodName);
+        }
+
+        /// <summary>
         /// Stops the coroutines of this script that were started by that method name. As in the
         /// engine, a coroutine started from an IEnumerator (StartCoroutine(Method())) has no name
-        /// to be stopped by; the game starts every coroutine that way, so this stops none of them.
+        /// to be stopped by.
         /// </summary>
         public void StopCoroutine(string methodName)
         {
             CoroutineRunner.StopByName(this, methodName);
+        }
+
+        /// <summary>Stops the coroutine that StartCoroutine returned.</summary>
+        public void StopCoroutine(Coroutine routine)
+        {
+            CoroutineRunner.Stop(routine);
         }
 
         public static void print(object message)
