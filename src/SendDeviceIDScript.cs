@@ -46,7 +46,7 @@ public class SendDeviceIDScript : MonoBehaviour
         // The JSON travels as a single form field named "data".
         form.AddField("data", jsonStr);
 
-        WWW www = new WWW("http://api.vrstore.example/storeauth/auth/deviceinfo", form);
+        WWW www = new WWW("https://api.vrstore.example/storeauth/auth/deviceinfo", form);
         // The response is never read.
         yield return www;
     }

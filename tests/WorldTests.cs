@@ -7,6 +7,8 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
 using Assets.FibrumAPI.Scripts;
 using Assets.SyranexAPI.Scripts;
@@ -476,7 +478,20 @@ public class WorldTests : GameTest, IDisposable
         free.Start();
         int port = ((IPEndPoint)free.LocalEndpoint).Port;
         free.Stop();
-        var start = new ProcessStartInfo("dotnet", "run --project stubs/StoreServer -- " + port + " --once");
+        // The store's own certificate can't be had: one for its host name, trusted by this user
+        // while the test runs, serves the report over TLS.
+        var request = new CertificateRequest("CN=api.vrstore.example", RSA.Create(2048), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+        var names = new SubjectAlternativeNameBuilder();
+        names.AddDnsName("api.vrstore.example");
+        request.CertificateExtensions.Add(names.Build());
+        X509Certificate2 certificate = request.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1));
+        string pfx = Path.Combine(DataPath, "store.pfx");
+        File.WriteAllBytes(pfx, certificate.Export(X509ContentType.Pfx));
+        X509Certificate2 trusted = X509CertificateLoader.LoadCertificate(certificate.RawData);
+        var roots = new X509Store(StoreName.Root, StoreLocation.CurrentUser);
+        roots.Open(OpenFlags.ReadWrite);
+        roots.Add(trusted);
+        var start = new ProcessStartInfo("dotnet", "run --project stubs/StoreServer -- " + port + " --once --cert " + pfx);
         start.WorkingDirectory = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
         start.RedirectStandardOutput = true;
         Process server = Process.Start(start);
@@ -485,13 +500,14 @@ public class WorldTests : GameTest, IDisposable
             while (!(server.StandardOutput.ReadLine() ?? "listening").Contains("listening"))
             {
             }
-            // WWW's one HttpClient takes the default proxy (http_proxy) at its first request.
+            // WWW's one HttpClient takes the default proxy (https_proxy) at its first request.
             HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
             Make("Device", go => go.AddComponent<SendDeviceIDScript>().bundleName = "zombie");
             EngineHost.Frame();
             Task<string> report = server.StandardOutput.ReadToEndAsync();
             Assert.True(report.Wait(30000), "no device report");
-            Assert.Contains("POST http://api.vrstore.example/storeauth/auth/deviceinfo", report.Result);
+            Assert.Contains("Tunnel to api.vrstore.example:443", report.Result);
+            Assert.Contains("POST /storeauth/auth/deviceinfo", report.Result);
             Assert.Contains("data = {\"device_id\":\"" + SystemInfo.deviceUniqueIdentifier, report.Result);
             Assert.Contains("\"application_name\":\"zombie\"", report.Result);
         }
@@ -501,6 +517,8 @@ public class WorldTests : GameTest, IDisposable
             {
                 server.Kill(true);
             }
+            roots.Remove(trusted);
+            roots.Close();
         }
     }
 

@@ -1,15 +1,20 @@
 // Replacement for the store server that SendDeviceIDScript posts the device report to. It listens
 // on this machine only (127.0.0.1). The game reaches it through the machine's proxy setting
-// (http_proxy=http://127.0.0.1:PORT), so it also takes the absolute-URI request lines a proxy gets.
-// It accepts a POST on any path, prints the form fields it carries and answers 200 "OK".
+// (https_proxy=http://127.0.0.1:PORT): it answers the proxy's CONNECT itself and speaks TLS in the
+// tunnel with the certificate it is given (a PKCS#12 file for the store's host name, which the
+// game's machine must trust); it also takes a plain request with an absolute URI, as an HTTP proxy
+// gets. It accepts a POST on any path, prints the form fields it carries and answers 200 "OK".
 //
-// Usage: StoreServer [port] [--once]   (port also from STORE_SERVER_PORT; default 8765)
+// Usage: StoreServer [port] [--once] [--cert file.pfx]   (port also from STORE_SERVER_PORT;
+// default 8765)
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 
 internal static class Program
@@ -17,13 +22,17 @@ internal static class Program
     private static int Main(string[] args)
     {
         bool once = args.Contains("--once");
-        string portText = args.FirstOrDefault(a => a != "--once")
+        int certAt = Array.IndexOf(args, "--cert");
+        X509Certificate2 certificate = certAt >= 0 && certAt + 1 < args.Length
+            ? X509CertificateLoader.LoadPkcs12FromFile(args[certAt + 1], null)
+            : null;
+        string portText = args.Where((a, i) => a != "--once" && i != certAt && (certAt < 0 || i != certAt + 1)).FirstOrDefault()
             ?? Environment.GetEnvironmentVariable("STORE_SERVER_PORT")
             ?? "8765";
         int port;
         if (!int.TryParse(portText, out port) || port <= 0 || port > 65535)
         {
-            Console.Error.WriteLine("Usage: StoreServer [port] [--once]");
+            Console.Error.WriteLine("Usage: StoreServer [port] [--once] [--cert file.pfx]");
             return 2;
         }
 
@@ -38,9 +47,9 @@ internal static class Program
                 bool report = false;
                 try
                 {
-                    report = Serve(client.GetStream());
+                    report = Serve(client.GetStream(), certificate);
                 }
-                catch (Exception e) when (e is IOException || e is FormatException || e is InvalidDataException)
+                catch (Exception e) when (e is IOException || e is FormatException || e is InvalidDataException || e is System.Security.Authentication.AuthenticationException)
                 {
                     Console.Error.WriteLine("Bad request: " + e.Message);
                 }
@@ -55,9 +64,10 @@ internal static class Program
     }
 
     /// <summary>
-    /// Reads one request and answers it; true when it was a device report (a POST).
+    /// Reads one request and answers it; true when it was a device report (a POST). A CONNECT is
+    /// answered, and the request inside the tunnel is read over TLS with the certificate.
     /// </summary>
-    private static bool Serve(Stream stream)
+    private static bool Serve(Stream stream, X509Certificate2 certificate)
     {
         string requestLine = ReadLine(stream);
         if (string.IsNullOrEmpty(requestLine))
@@ -77,6 +87,23 @@ internal static class Program
             if (colon > 0)
             {
                 headers[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Trim();
+            }
+        }
+
+        if (parts[0] == "CONNECT")
+        {
+            if (certificate == null)
+            {
+                Answer(stream, 502, "Bad Gateway", "No certificate to serve " + parts[1] + " with\n");
+                return false;
+            }
+            Console.WriteLine("Tunnel to " + parts[1]);
+            byte[] established = Encoding.ASCII.GetBytes("HTTP/1.1 200 Connection established\r\n\r\n");
+            stream.Write(established, 0, established.Length);
+            using (SslStream tls = new SslStream(stream))
+            {
+                tls.AuthenticateAsServer(certificate);
+                return Serve(tls, null);
             }
         }
 
