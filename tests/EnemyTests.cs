@@ -220,6 +220,24 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
+    public void ZombieWokenTowardAnAimGoesThereAndStopsOnNoTarget()
+    {
+        Arena();
+        Transform aim = Make("Aim", go => go.transform.position = new Vector3(30, 0, 0)).transform;
+        List<SimpleAI> zombies = Enumerable.Range(0, 8).Select(i => Zombie(new Vector3(15, 0, i), false)).ToList();
+        EngineHost.Frame();
+        SimpleAI zombie = zombies.First(z => Equals(Param(z, "Eat"), true));
+        zombie.upZombieAndGoToNewAim(aim);
+        EngineHost.Run(1.1f);
+        zombie.GetComponent<ZombieControllerAnimationEvents>().OnEatOutro();
+        EngineHost.Run(0.5f);
+        Assert.Equal(aim.position, zombie.GetComponentInChildren<NavMeshAgent>().destination);
+        SimpleMove move = zombie.GetComponent<SimpleMove>();
+        move.MoveTo(null);
+        Assert.False(move.CanMove);
+    }
+
+    [Fact]
     public void J19_WaveSpawnsItsShareEverySecondAndKillsRefillIt()
     {
         LevelRig level = null;
@@ -317,6 +335,27 @@ public class EnemyTests : GameTest
         Assert.All(bodies.Skip(1), b => Assert.False(b.GetComponentsInChildren<Collider>().Any(c => c.isTrigger)));
         EngineHost.Run(GameConfig.deadBodiesTimeMax + 1);
         Assert.All(bodies, b => Assert.True(b == null));
+    }
+
+    [Fact]
+    public void BodiesOfALoadedOutSceneLeaveTheCountOfSolidBodies()
+    {
+        Func<Collider> body = () => Make("Body", go =>
+        {
+            go.AddComponent<BoxCollider>();
+            go.AddComponent<DeadBodiesControl>();
+        }).GetComponent<Collider>();
+        for (int i = 0; i < GameConfig.deadBodiesMax; i++)
+        {
+            body();
+        }
+        EngineHost.Frame();
+        Application.LoadLevel(GameConfig.HideoutScene);
+        EngineHost.Frame();
+        List<Collider> bodies = Enumerable.Range(0, GameConfig.deadBodiesMax + 1).Select(i => body()).ToList();
+        EngineHost.Frame();
+        Assert.True(bodies[0].isTrigger);
+        Assert.All(bodies.Skip(1), b => Assert.False(b.isTrigger));
     }
 
     [Fact]
@@ -503,6 +542,25 @@ public class EnemyTests : GameTest
             EngineHost.Run(0.5f);
         }
         Assert.True(rat.transform.position.x >= 22.5f);
+    }
+
+    [Fact]
+    public void RatWithEveryHoleNearTheShotStillFlees()
+    {
+        Arena();
+        Vector3[] holes = Holes(new Vector3(20, 0, 0), new Vector3(23, 0, 0));
+        Rat[] rats = new Rat[2];
+        Make("Rats", go =>
+        {
+            rats[0] = Rat(Scenes.Child(null, "Rat0", new Vector3(20, 0, 0))).GetComponent<Rat>();
+            rats[1] = Rat(Scenes.Child(null, "Rat1", new Vector3(23, 0, 0))).GetComponent<Rat>();
+        });
+        EngineHost.Run(3f);
+        rats[0].OnFire(player.Weapons[WeaponType.Pistol], new RaycastHit());
+        EngineHost.Frame();
+        NavMeshAgent fleeing = rats[1].GetComponent<NavMeshAgent>();
+        Assert.Equal(3f, fleeing.speed);
+        Assert.Contains(fleeing.destination, holes);
     }
 
     [Fact]

@@ -230,6 +230,28 @@ public class InputAndHudTests : GameTest
     }
 
     [Fact]
+    public void PatternWithoutDemoStickEndsAndReleasesItsAxis()
+    {
+        PlayerRig player = null;
+        JoysticLeftRightPattern pattern = null;
+        EngineHost.Build(() =>
+        {
+            new GameObject("Joystick").AddComponent<JoysticController>();
+            player = Scenes.Player(Vector3.zero);
+            pattern = new GameObject("Pattern").AddComponent<JoysticLeftRightPattern>();
+            pattern.MoveController = player.Move;
+            pattern.PatternConditionals = new List<JoysticLeftRightPattern.Condional> { JoysticLeftRightPattern.Condional.right };
+        });
+        int ends = 0;
+        EngineHost.Frame();
+        pattern.StartPattern(() => ends++);
+        Stick(1, 0);
+        Stick(0, 0);
+        Assert.Equal(1, ends);
+        Assert.Empty(player.Move.lockers);
+    }
+
+    [Fact]
     public void J15_HudShowsAmmoHealthReloadIconsBarsFlashAndAim()
     {
         PlayerRig player = null;

@@ -122,6 +122,9 @@ public class PlayerTests : GameTest
         SyranexAPIEvents.SentEvent end = Assert.Single(SyranexAPIEvents.Instance.Events);
         Assert.Equal(SyranexAPIEvents.EventType.LevelFinish, end.Type);
         Assert.Equal("Fail", end.Values[1]);
+        p.Hero.OnHit();
+        Assert.Equal(1, deaths);
+        Assert.Equal(0, p.Hero.Health);
         EngineHost.Run(16f);
         Assert.Equal(0, p.Hero.Health);
     }
@@ -164,6 +167,33 @@ public class PlayerTests : GameTest
             EngineHost.Run(times[i]);
             Assert.Equal(shots[i], target.Shots.Count);
         }
+    }
+
+    [Fact]
+    public void Fire1DuringTheAimDelayTakesThePlaceOfThatShot()
+    {
+        Player();
+        Dummy target = Put(new Vector3(0, 1.7f, 4), "Zombie");
+        EngineHost.Run(0.1f);
+        Press("Fire1");
+        EngineHost.Run(0.1f);
+        Assert.Single(target.Shots);
+        EngineHost.Run(0.2f);
+        Assert.Equal(2, target.Shots.Count);
+    }
+
+    [Fact]
+    public void PressingAgainMidBurstKeepsOneBurstRunning()
+    {
+        Player(WeaponType.AutomaticRifle);
+        Dummy target = Put(new Vector3(0, 1.7f, 4), "Untagged");
+        foreach (bool down in new[] { true, false, true })
+        {
+            EngineHost.SetButton("Fire1", down);
+            EngineHost.Frame();
+        }
+        EngineHost.Run(0.45f);
+        Assert.Equal(6, target.Shots.Count);
     }
 
     [Fact]
@@ -219,7 +249,7 @@ public class PlayerTests : GameTest
         {
             triggers[i] = Make("Sight" + i, go =>
             {
-                go.layer = ui;
+                go.layer = i == 0 ? ui : 0;
                 go.transform.position = new Vector3(0, 1.7f, 5 - 2 * i);
                 go.AddComponent<BoxCollider>().size = new Vector3(1, 1, 0.1f);
             }).AddComponent<BaseSightTrigger>();
@@ -258,9 +288,11 @@ public class PlayerTests : GameTest
         EngineHost.SetKey(KeyCode.Space, false);
         Assert.Equal(0.1f, Time.timeScale);
         Assert.Equal(0.1f, sound.pitch);
-        EngineHost.Run(0.5f);
+        EngineHost.Run(0.3f);
+        Assert.True(sprite.color.a > 0.9f);
+        EngineHost.Run(0.2f);
         Assert.Equal(0.1f, Time.timeScale);
-        Assert.True(sprite.color.a > 0);
+        Assert.InRange(sprite.color.a, 0.1f, 0.5f);
         EngineHost.Run(0.15f);
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(1f, sound.pitch);
@@ -289,6 +321,15 @@ public class PlayerTests : GameTest
         Assert.Equal(0.1f, Time.timeScale);
         EngineHost.Run(0.15f);
         Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void PausedFrameCountsAsStandingStill()
+    {
+        PlayerRig p = Player(WeaponType.Pistol, r => r.Hero.moveSound = Scenes.Sound(r.Hero.gameObject, 1f));
+        Time.timeScale = 0;
+        EngineHost.Frame();
+        Assert.False(p.Hero.moveSound.isPlaying);
     }
 
     [Fact]

@@ -353,8 +353,16 @@ public class WorldTests : GameTest, IDisposable
         Near(new Vector3(0, 0, -1), sign.transform.forward);
         Assert.False(close.GetComponent<Renderer>().enabled);
         Assert.Equal(0.5f, RenderSettings.fogDensity, 0.01f);
-        Vector3[] fan = disc.GetComponent<MeshFilter>().mesh.vertices;
+        Mesh mesh = disc.GetComponent<MeshFilter>().mesh;
+        Vector3[] fan = mesh.vertices;
         Near(new Vector3(0, -0.5f, 0), fan[4]);
+        disc.GetComponent<ScrollRadialImage>().range = 140 / 360f;
+        EngineHost.Frame();
+        Near(new Vector3(0.5f, -0.5f, 0), mesh.vertices[3]);
+        disc.GetComponent<ScrollRadialImage>().range = 100 / 360f;
+        EngineHost.Frame();
+        Assert.Equal(5, mesh.vertices.Length);
+        Assert.Equal(new Vector2(0.5f, 0), mesh.uv[0]);
         EngineHost.Run(1.05f);
         Assert.False(hips.GetChild(0).GetComponent<ParticleSystem>().enableEmission);
         Assert.Matches("Current FPS: (59|60)\n", meter.GetComponent<TextMesh>().text);
@@ -432,6 +440,7 @@ public class WorldTests : GameTest, IDisposable
     [InlineData(SystemLanguage.Russian, "Quit", Localization.LanguageType.systemLanguage, "Quit")]
     [InlineData(SystemLanguage.Korean, "Start", Localization.LanguageType.systemLanguage, "Start")]
     [InlineData(SystemLanguage.Korean, "Start", Localization.LanguageType.definedLanguage, "Старт")]
+    [InlineData(SystemLanguage.Russian, "Back", Localization.LanguageType.systemLanguage, "Back")]
     public void J29_UnknownKeyOrLanguageKeepsTheTextAndDefinedLanguageWins(SystemLanguage system, string authored, Localization.LanguageType type, string shown)
     {
         Assert.Equal(shown, Localized(system, authored, type));
@@ -669,7 +678,7 @@ public class WorldTests : GameTest, IDisposable
             loc.definedLanguage = SystemLanguage.Russian;
             var node = new Localization.LocalizationNode();
             node.name = "SyranexTrial";
-            node.csvFile = new TextAsset("Key;Russian\nStart;Старт\nExit;Выход\n");
+            node.csvFile = new TextAsset("Key;Russian\nStart;Старт\nBack\nExit;Выход;Exit\n");
             node.languages = new[] { SystemLanguage.English, SystemLanguage.Russian };
             loc.localizationNodes = new[] { node };
             text = At("Label").AddComponent<Text>();

@@ -18,7 +18,14 @@ namespace UnityEngine
 
         public GameObject gameObject
         {
-            get { return owner; }
+            get
+            {
+                if (engineDestroyed)
+                {
+                    throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
+                }
+                return owner;
+            }
         }
 
         public Transform transform
