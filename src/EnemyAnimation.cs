@@ -23,8 +23,8 @@ public class EnemyAnimation : MonoBehaviour
 		lastFramePosition = currentFramePosition;
 
 		// Speed is measured from actual movement per frame, not from the agent, so any kind of
-		// motion drives the animation.
-		float velocity = Mathf.Abs( distanceLastFrame) / Time.deltaTime;
+		// motion drives the animation; a frame with no time passing (time scale 0) counts as still.
+		float velocity = Time.deltaTime > 0 ? Mathf.Abs( distanceLastFrame) / Time.deltaTime : 0;
 
 		// Playback rate follows the walk speed; at walkSpeed 1.3 the animator runs at normal
 		// speed.

@@ -394,6 +394,10 @@ public class EnemyTests : GameTest
         Assert.Equal(-10f, looking.transform.position.z);
         Assert.Equal(1f, hearing.GetComponentInChildren<Animator>().speed);
         Assert.Equal(1.3f, (float)Param(hearing.GetComponentInChildren<Animator>(), "Speed"), 1);
+        Time.timeScale = 0;
+        EngineHost.Frame();
+        Assert.Equal(0f, (float)Param(hearing.GetComponentInChildren<Animator>(), "Speed"));
+        Time.timeScale = 1;
 
         hearing.transform.Find("Body").GetComponent<HitPart>().Hit(player.Weapons[WeaponType.Shotgun].gameObject);
         Assert.True(hearing.IsDead);
