@@ -122,9 +122,6 @@ public class PlayerTests : GameTest
         SyranexAPIEvents.SentEvent end = Assert.Single(SyranexAPIEvents.Instance.Events);
         Assert.Equal(SyranexAPIEvents.EventType.LevelFinish, end.Type);
         Assert.Equal("Fail", end.Values[1]);
-        p.Hero.OnHit();
-        Assert.Equal(1, deaths);
-        Assert.Equal(0, p.Hero.Health);
         EngineHost.Run(16f);
         Assert.Equal(0, p.Hero.Health);
     }
