@@ -3,7 +3,6 @@
 // the ones sent by SendMessage) by reflection, on any access level. Coroutines run on the
 // engine's frames (see CoroutineRunner) and stop when the object is deactivated or destroyed.
 using System.Collections;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -24,17 +23,12 @@ namespace UnityEngine
         /// </summary>
         public Coroutine StartCoroutine(string methodName)
         {
-            MethodInfo method = null;
-            for (System.Type type = GetType(); method == null && type != null; type = type.BaseType)
-            {
-                method = type.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
-            }
-            if (method == null)
+            if (!ScriptMessages.Has(this, methodName))
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            return CoroutineRunner.Start(this, (IEnumerator)method.Invoke(this, null), methodName);
+            return CoroutineRunner.Start(this, ScriptMessages.Call(this, methodName) as IEnumerator, methodName);
         }
 
         /// <summary>
