@@ -26,7 +26,7 @@ internal static class Program
         X509Certificate2 certificate = certAt >= 0 && certAt + 1 < args.Length
             ? X509CertificateLoader.LoadPkcs12FromFile(args[certAt + 1], null)
             : null;
-        string portText = args.Where((a, i) => a != "--once" && i != certAt && (certAt < 0 || i != certAt + 1)).FirstOrDefault()
+        string portText = args.Where((a, i) => a != "--once" && a != "--cert" && (i == 0 || args[i - 1] != "--cert")).FirstOrDefault()
             ?? Environment.GetEnvironmentVariable("STORE_SERVER_PORT")
             ?? "8765";
         int port;
