@@ -25,6 +25,7 @@ public abstract class GameTest : IDisposable
         SetStatic(typeof(SimpleAI), "countDown", 0);
         SetStatic(typeof(SimpleAI), "nextDown", 3);
         SetStatic(typeof(DeadBodiesControl), "activeBodies", null);
+        SetStatic(typeof(Rat), "GlobalLastShoot", Vector3.zero);
     }
 
     public void Dispose()
