@@ -3,6 +3,6 @@ using UnityEngine;
 /// <summary>
 /// Declares no members, so attaching it adds no behaviour.
 /// </summary>
-public class JoystickInputSettingsе : MonoBehaviour
+public class JoystickInputSettings : MonoBehaviour
 {
 }
