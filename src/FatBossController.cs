@@ -26,13 +26,13 @@ public class FatBossController : MonoBehaviour
 
 	private bool live;
 
-	private int num;
+	private int pointIndex;
 // Use this for initialization
 
 	void Start ()
 	{
 
-		num = 0;
+		pointIndex = 0;
 
 		goaling ();
 
@@ -64,8 +64,8 @@ public class FatBossController : MonoBehaviour
 
 	void goaling ()
 	{
-		_agent.SetDestination (points [num].transform.position);
-		goal = points [num].transform.position;
+		_agent.SetDestination (points [pointIndex].transform.position);
+		goal = points [pointIndex].transform.position;
 	}
 
 	void born ()
@@ -87,14 +87,14 @@ public class FatBossController : MonoBehaviour
 
 
 
-		float dem = _agent.speed;
+		float savedSpeed = _agent.speed;
 		_agent.speed = 0f;
 
 
-		float dem2 = _agent.angularSpeed;
+		float savedAngularSpeed = _agent.angularSpeed;
 		_agent.angularSpeed = 0f;
 
-		rot1=	Quaternion.LookRotation(PlayerHero.instance.transform.position - transform.position);
+		rotationToPlayer=	Quaternion.LookRotation(PlayerHero.instance.transform.position - transform.position);
 
 		yield return new WaitForSeconds (1f);
 
@@ -115,27 +115,27 @@ public class FatBossController : MonoBehaviour
 			yield break;
 
 
-		num++;
-		if (num == points.Count) {
-			num = 0;
+		pointIndex++;
+		if (pointIndex == points.Count) {
+			pointIndex = 0;
 		}
 
-		Debug.Log ("new num " + num);
+		Debug.Log ("new num " + pointIndex);
 
 		goaling ();
 
 		stopToborn = false;
 
 
-		_agent.speed = dem;
-		_agent.angularSpeed = dem2;
+		_agent.speed = savedSpeed;
+		_agent.angularSpeed = savedAngularSpeed;
 
 
 
 
 	}
 
-	Quaternion rot1 ;
+	Quaternion rotationToPlayer ;
 
 
 
@@ -153,7 +153,7 @@ public class FatBossController : MonoBehaviour
 		}
 
 		if (stopToborn) {
-			transform.rotation = Quaternion.Slerp (transform.rotation, rot1, Time.deltaTime * 2f);
+			transform.rotation = Quaternion.Slerp (transform.rotation, rotationToPlayer, Time.deltaTime * 2f);
 
 		}
 	}
