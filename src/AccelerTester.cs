@@ -19,28 +19,28 @@ public class AccelerTester : MonoBehaviour
 	{
 		float MaxAccel = Mathf.Max(    Mathf.Max(Mathf.Abs(Input.acceleration.y),Mathf.Abs(Input.acceleration.x)),Mathf.Abs(Input.acceleration.z));
 		// In hundredths of an acceleration unit: 0.4567 becomes 45.
-		int num = Mathf.FloorToInt(MaxAccel*100);
+		int maxHundredths = Mathf.FloorToInt(MaxAccel*100);
 		int X = Mathf.FloorToInt(Mathf.Abs(Input.acceleration.x)*100);
 		int Y = Mathf.FloorToInt(Mathf.Abs(Input.acceleration.y)*100);
 		int Z = Mathf.FloorToInt(Mathf.Abs(Input.acceleration.z)*100);
 		if(transform.position == Vector3.zero)
 		{
-			// num is an integer, so any reading of 0.01 or more passes.
-			if(num > 0.1f)
+			// maxHundredths is an integer, so any reading of 0.01 or more passes.
+			if(maxHundredths > 0.1f)
 			{
 				stop = false;
 				// Axes that tie for the maximum each add a step.
-				if(num == X)
+				if(maxHundredths == X)
 				{
 					transform.position += new Vector3(Input.acceleration.x * 10f,0,0).normalized*2;
 				}
 				
-				if(num == Y)
+				if(maxHundredths == Y)
 				{
 					transform.position += new Vector3(0, Input.acceleration.y * 10f,0).normalized*2;
 				}
 				
-				if(num == Z)
+				if(maxHundredths == Z)
 				{
 					transform.position += new Vector3(0,0, Input.acceleration.z * 10f).normalized*2;
 				}
