@@ -34,19 +34,19 @@ public class Blink : MonoBehaviour {
 	/// cross, and each is stored with its own start value.
 	/// </summary>
 	void Play () {
-        GameObject tmpObj = (GameObject)Instantiate(circle);
-        tmpObj.SetActive(true);
-        tmpObj.transform.parent = transform;
-        tmpObj.transform.localPosition = new Vector3(0, 0, 0);
-        tmpObj.transform.localScale = new Vector3(0.05f, 0.2f, 1);
-        parts.Add(tmpObj, 0);
-        tmpObj = (GameObject)Instantiate(circle);
-        tmpObj.SetActive(true);
-        tmpObj.transform.parent = transform;
-        tmpObj.transform.localPosition = new Vector3(0, 0, 0);
-        tmpObj.transform.localScale = new Vector3(0.05f, 0.2f, 1);
-        tmpObj.transform.localEulerAngles = new Vector3(0,0,-90);
-        parts.Add(tmpObj, -0.2f);
+        GameObject circleCopy = (GameObject)Instantiate(circle);
+        circleCopy.SetActive(true);
+        circleCopy.transform.parent = transform;
+        circleCopy.transform.localPosition = new Vector3(0, 0, 0);
+        circleCopy.transform.localScale = new Vector3(0.05f, 0.2f, 1);
+        parts.Add(circleCopy, 0);
+        circleCopy = (GameObject)Instantiate(circle);
+        circleCopy.SetActive(true);
+        circleCopy.transform.parent = transform;
+        circleCopy.transform.localPosition = new Vector3(0, 0, 0);
+        circleCopy.transform.localScale = new Vector3(0.05f, 0.2f, 1);
+        circleCopy.transform.localEulerAngles = new Vector3(0,0,-90);
+        parts.Add(circleCopy, -0.2f);
 	}
 
     void Update()
