@@ -14,7 +14,7 @@ public class Explosion : BaseWeaponItem
         DestroyIt(null);
     }
 
-    public void DestroyIt(GameObject obj)
+    public void DestroyIt(GameObject target)
     {
         if (effect != null)
         {
@@ -40,20 +40,20 @@ public class Explosion : BaseWeaponItem
             }
         }
         else
-            if (obj != null)
+            if (target != null)
             {
-                obj.SendMessage("OnFire", this.gameObject, SendMessageOptions.DontRequireReceiver);
+                target.SendMessage("OnFire", this.gameObject, SendMessageOptions.DontRequireReceiver);
             }
         Destroy(this.gameObject);
     }
 
 
-    public void Hit(GameObject obj)
+    public void Hit(GameObject target)
     {
         // Objects not tagged "Zombie" are ignored and the item stays alive.
-        if (obj.tag != "Zombie")
+        if (target.tag != "Zombie")
             return;
-        DestroyIt(obj);
+        DestroyIt(target);
     }
 
 
