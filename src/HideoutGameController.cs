@@ -106,9 +106,9 @@ public class HideoutGameController : BaseGameController {
 		if (LevelSelectToggleGroup != null) {		
 			// The analytics payload is level id, an empty slot, then the weapon name, sent before
 			// loading the level.
-			string[] afinsData = {LevelSelectToggleGroup.CurrentId,string.Empty,GameConfig.CurrentWeapon.ToString()};
+			string[] eventValues = {LevelSelectToggleGroup.CurrentId,string.Empty,GameConfig.CurrentWeapon.ToString()};
 			Debug.Log(LevelSelectToggleGroup.CurrentId);
-			Assets.FibrumAPI.Scripts.FibrumAPIEvents.Instance.SendCustomEvent(Assets.FibrumAPI.Scripts.FibrumAPIEvents.EventType.LevelStart, afinsData, string.Empty);
+			Assets.FibrumAPI.Scripts.FibrumAPIEvents.Instance.SendCustomEvent(Assets.FibrumAPI.Scripts.FibrumAPIEvents.EventType.LevelStart, eventValues, string.Empty);
 			Loader.LoadLevel(LevelSelectToggleGroup.CurrentId);
 		}
 	}
