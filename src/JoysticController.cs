@@ -120,22 +120,22 @@ public class JoysticController: MonoBehaviour {
 	}
 	public void Save(){
 		InputButtonsAndAxisToInputJoystic();
-		StreamWriter e = new StreamWriter(Application.persistentDataPath + "/JoysticButtonsAndAxis.sv");
-		string s = XmlUtility.Obj2XmlStr(inputJoystic);
-		e.Write(s);
-		e.Close();
+		StreamWriter writer = new StreamWriter(Application.persistentDataPath + "/JoysticButtonsAndAxis.sv");
+		string xml = XmlUtility.Obj2XmlStr(inputJoystic);
+		writer.Write(xml);
+		writer.Close();
 	}
 	public void Load(){
 		Debug.Log("loading input data");
 		try{
 			// Any failure, such as a missing or corrupt file, falls back to the default mapping,
 			// which is then written to disk.
-			StreamReader e = new StreamReader(Application.persistentDataPath + "/JoysticButtonsAndAxis.sv");
+			StreamReader reader = new StreamReader(Application.persistentDataPath + "/JoysticButtonsAndAxis.sv");
 			Debug.Log(Application.persistentDataPath + "/JoysticButtonsAndAxis.sv");
-			string s = e.ReadToEnd();
+			string xml = reader.ReadToEnd();
 			// Closed before the reading of the mapping can fail, so the fallback can write the file.
-			e.Close();
-			inputJoystic = XmlUtility.XmlStr2Obj<InputJoystic>(s);
+			reader.Close();
+			inputJoystic = XmlUtility.XmlStr2Obj<InputJoystic>(xml);
 			InputJoysticToInputButtonsAndAxis();
 			Debug.Log("Data file found");
 		}catch(System.Exception){
