@@ -68,12 +68,12 @@ if(joysticToMove != null){
 			startPositionJoysticVizual = joysticToMove.transform.localPosition;
 		}
 	}
-	private void getXAxis(float parametr){
-		myX = parametr;
+	private void getXAxis(float axisValue){
+		myX = axisValue;
 	}
-	private void getYAxis(float parametr){
+	private void getYAxis(float axisValue){
 		// Y is negated so that pushing up reads as +1, matching Condional.up.
-		myY = -parametr;
+		myY = -axisValue;
 	}
 	protected override void AfterUpdate ()
 	{
