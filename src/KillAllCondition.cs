@@ -24,19 +24,19 @@ public class KillAllCondition : ConditionState {
 	
 	void CheckDeads()
 	{
-		bool r = false;
-		foreach(StageTriggerWave temp in stageCont.ztwList)
+		bool anyWavePending = false;
+		foreach(StageTriggerWave wave in stageCont.ztwList)
 		{
 			// A wave still pending keeps the condition running.
-			if(temp.zombieList.Count != temp.deadZombie || temp.count >= 1)
+			if(wave.zombieList.Count != wave.deadZombie || wave.count >= 1)
 			{
-				r = true;
+				anyWavePending = true;
 				break;
 			}
 		}
-		_open = !r;
+		_open = !anyWavePending;
 		// Polling stops after EndCondition is called once.
-		work = r;
+		work = anyWavePending;
 		if(!work)
 		{
 			Debug.Log("End ");
