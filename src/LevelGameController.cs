@@ -126,13 +126,13 @@ public class LevelGameController : BaseGameController {
 		if(zombiesUsed !=null){
 			StartCoroutine(cleanUpTrashcan());
 			foreach(GameObject go in zombiesUsed){
-				GameObject temp = (GameObject)Instantiate(go,pos,Quaternion.identity);
-				temp.transform.tag = "Untagged";
-				SimpleAI ai = temp.GetComponent<SimpleAI>();
+				GameObject zombie = (GameObject)Instantiate(go,pos,Quaternion.identity);
+				zombie.transform.tag = "Untagged";
+				SimpleAI ai = zombie.GetComponent<SimpleAI>();
 				if(ai != null){
 					ai.enabled = false;
 				}
-				trashCan.Add(temp);
+				trashCan.Add(zombie);
 			}
 		}
 
