@@ -38,12 +38,12 @@ public class Localization : MonoBehaviour {
                 }
                 strings = new Dictionary<string, int>();
                 char[] delimeterChars = { '\n' };
-                char[] delimeterChars1 = { ';', '\t' };
+                char[] cellDelimiterChars = { ';', '\t' };
                 string[] SplitedText = csvFile.text.Split(delimeterChars);
                 for (int i = 0; i < SplitedText.Length - 2; i++)
                 {
                     // Cells are separated by ';' or a tab, and the first cell is the lookup key.
-                    string[] values = SplitedText[i + 1].Split(delimeterChars1);
+                    string[] values = SplitedText[i + 1].Split(cellDelimiterChars);
                     if (this.values == null)
                     {
                         // The table's width comes from the column count of the first data row.
