@@ -2,14 +2,14 @@ using UnityEngine;
 
 public class LookAtCamera : MonoBehaviour
 {
-	private Transform obj;
+	private Transform cameraTransform;
 	public bool backSide;
 	public bool offIfClose;
 
 	// Use this for initialization
 	void Start ()
 	{
-		obj = GameObject.FindGameObjectWithTag ("MainCamera").transform;
+		cameraTransform = GameObject.FindGameObjectWithTag ("MainCamera").transform;
 
 		// Always true after Start whatever the inspector says; the flag is not read.
 		offIfClose = true;
@@ -19,22 +19,22 @@ public class LookAtCamera : MonoBehaviour
 	void Update ()
 	{
 		// Only objects within 100 units turn to the camera or have their renderers toggled.
-		if (Vector3.Distance (obj.position, transform.position) < 100) {
+		if (Vector3.Distance (cameraTransform.position, transform.position) < 100) {
 
 			if (GetComponent<Renderer>().enabled) {
 
 				if (!backSide) {
-					transform.LookAt (obj.position);
+					transform.LookAt (cameraTransform.position);
 				} else {
 					// Looks at the point mirrored through this object, so the back face turns to
 					// the camera.
-					var pos = (transform.position - obj.position).normalized * Vector3.Distance (transform.position, obj.position) * 2 + obj.position;
+					var pos = (transform.position - cameraTransform.position).normalized * Vector3.Distance (transform.position, cameraTransform.position) * 2 + cameraTransform.position;
 					transform.LookAt (pos);
 				}
 			}
 
 			// Renderers closer than 2 units are hidden so they do not fill the view.
-			if (Vector3.Distance (obj.position, transform.position) < 2) {
+			if (Vector3.Distance (cameraTransform.position, transform.position) < 2) {
 				var lst = GetComponentsInChildren<Renderer> ();
 				foreach (var item in lst) {
 					item.enabled = false;
