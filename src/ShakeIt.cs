@@ -33,7 +33,7 @@ public class ShakeIt : MonoBehaviour
 				transform.localPosition = startPos;
 			} else {
 				// Sine over 2.5 pi gives about one and a quarter oscillations along dir.
-				transform.localPosition = startPos + Mathf.Sin (lostTime / allTime * 2.5f * 3.1415927f) * dir * koff;
+				transform.localPosition = startPos + Mathf.Sin (lostTime / allTime * 2.5f * Mathf.PI) * dir * koff;
 			}
 		}
 	}
