@@ -15,10 +15,10 @@ public class SoundController : MonoBehaviour {
 	
 	public AudioSource ZombieWalk(GameObject parent){
 		if(zombieWalk ==null) return null;
-		GameObject temp = (GameObject)GameObject.Instantiate(zombieWalk.gameObject);
-		temp.transform.parent = parent.transform;
+		GameObject walkSoundObject = (GameObject)GameObject.Instantiate(zombieWalk.gameObject);
+		walkSoundObject.transform.parent = parent.transform;
 		
-		return temp.GetComponent<AudioSource>();
+		return walkSoundObject.GetComponent<AudioSource>();
 	}
 
 	private void Awake() {
