@@ -96,13 +96,13 @@ public class SimpleMove : MonoBehaviour
             if (angle < 1)
             {
                 
-                float k = 180 * Time.deltaTime;;
+                float turnAngle = 180 * Time.deltaTime;;
                     
                 if (Vector3.Angle(agent.transform.right, agent.nextPosition - agent.transform.position) > 90)
                     {
-                    k *= -1;
+                    turnAngle *= -1;
                     }
-                agent.transform.Rotate(Vector3.up, k);
+                agent.transform.Rotate(Vector3.up, turnAngle);
             }
             // Arrival threshold is own radius plus the target agent's radius plus 0.2; a partial
             // or invalid path counts as a dead lock.
