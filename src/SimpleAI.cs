@@ -59,7 +59,7 @@ public class SimpleAI : MonoBehaviour
     /// </summary>
     private static int countDown;
     private bool ragDollHit;
-    private bool made;
+    private bool roused;
    
     public void setAgressive(bool agressive)
     {
@@ -178,13 +178,13 @@ public class SimpleAI : MonoBehaviour
             Debug.LogWarning("SimpleAI with no HitAreas! Won't get any damage");
         }
 
-        SoundHitArea[] shts = GetComponentsInChildren<SoundHitArea>();
+        SoundHitArea[] soundHitAreas = GetComponentsInChildren<SoundHitArea>();
         
-        if (shts != null)
+        if (soundHitAreas != null)
         {
-            foreach (SoundHitArea sht in shts)
+            foreach (SoundHitArea soundHitArea in soundHitAreas)
             {
-                sht.onHit += upZombie;
+                soundHitArea.onHit += upZombie;
             }
         }
         
@@ -425,9 +425,9 @@ public class SimpleAI : MonoBehaviour
     {
         yield return new WaitForSeconds(UnityEngine.Random.value);
         // Several wake-ups may be queued; only the first one rouses the enemy.
-        if (!made)
+        if (!roused)
         {
-            made = true;
+            roused = true;
             isAgressiveToPlayer = true;
             Target = targetCheck(_target);
             if (animator != null)
@@ -546,9 +546,9 @@ public class SimpleAI : MonoBehaviour
             return;
         }
         IHitable hitable = _target.GetComponent(typeof(IHitable)) as IHitable;
-        Vector3 sVec = Vector3.Slerp(myMovingControll.agent.transform.forward, attackForward, 0.5f);
+        Vector3 swingDirection = Vector3.Slerp(myMovingControll.agent.transform.forward, attackForward, 0.5f);
         
-        float angle = Vector3.Angle(sVec, _target.transform.position-myMovingControll.agent.transform.position);
+        float angle = Vector3.Angle(swingDirection, _target.transform.position-myMovingControll.agent.transform.position);
         if (noAttackIAmDead)
         {
             canAttack = false;
@@ -816,13 +816,13 @@ private IEnumerator AfterAttack()
             myMovingControll.OnDestinationReached -= OnDestinationReached;
         }
         
-        SoundHitArea[] shts = GetComponentsInChildren<SoundHitArea>();
+        SoundHitArea[] soundHitAreas = GetComponentsInChildren<SoundHitArea>();
         
-        if (shts != null)
+        if (soundHitAreas != null)
         {
-            foreach (SoundHitArea sht in shts)
+            foreach (SoundHitArea soundHitArea in soundHitAreas)
             {
-                sht.onHit -= upZombie;
+                soundHitArea.onHit -= upZombie;
             }
         }
     }
