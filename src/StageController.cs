@@ -77,21 +77,21 @@ public class StageController : MonoBehaviour
 				ztw.sController += CountZombieKill;
 			}
 			
-			int forward=0;
+			int sharingWaves=0;
 			foreach(StageTriggerWave ztw in ztwList)
 			{
 				if(!ztw.myCountOfZombie)
-					forward++;
+					sharingWaves++;
 			}
 			
-			int mySum=0;
+			int zombiesPerWave=0;
 			// Splits zombiesToCreate evenly, rounding down, among waves without their own count,
 			// e.g. 7 over 2 gives 3 each.
-			if(forward!=0)
-				mySum = zombiesToCreate/forward;
+			if(sharingWaves!=0)
+				zombiesPerWave = zombiesToCreate/sharingWaves;
 			foreach (StageTriggerWave ztw in ztwList) {
 				if(!ztw.myCountOfZombie)
-					ztw.Activate (mySum);
+					ztw.Activate (zombiesPerWave);
 				else
 					ztw.bornZombies=true;
 			}
