@@ -80,14 +80,14 @@ public class StageTriggerWave : ZombieTriggerWave
 			nodes.Add(sum);
 		}
 		// Picks a start point evenly, since every weight is one.
-		float average = Random.Range(0, sum);
+		float pick = Random.Range(0, sum);
 		int index = -1;
 		float startValue = 0f;
-		int stuf = 0;
+		int pointIndex = 0;
 		while (++index < nodes.Count) {
 			float next = nodes[index];
-			if ((average>=startValue) && (average<=next)) {
-				stuf = index;
+			if ((pick>=startValue) && (pick<=next)) {
+				pointIndex = index;
 				break;
 			}
 			startValue = next;
@@ -117,7 +117,7 @@ public class StageTriggerWave : ZombieTriggerWave
 			{
 			} else {
 				// Walks to a start point; with followPlayer it keeps its default target.
-				zai.Target = StartPoints[stuf];
+				zai.Target = StartPoints[pointIndex];
 			}
 			zai.OnDeadEvent+=Report;
 		}
