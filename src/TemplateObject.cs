@@ -28,23 +28,23 @@ public class TemplateObject : MonoBehaviour
 	/// Toggles direction setuper, path and wave objects on or off, but only enables or disables the
 	/// controllers.
 	/// </summary>
-	public void IsEnabled (bool e)
+	public void IsEnabled (bool enable)
 	{
 		foreach (DirectionSetuper d in ds) {
-			d.gameObject.SetActive (e);
+			d.gameObject.SetActive (enable);
 		}
 		
 		foreach (ZombiePointWay d in zpw) {
-			d.gameObject.SetActive (e);
+			d.gameObject.SetActive (enable);
 		}
 		
 		foreach (ZombieTriggerWave z in ztw) {
-			z.gameObject.SetActive (e);
+			z.gameObject.SetActive (enable);
 		}
 		
 		foreach(DiveFPSControllerCSh d in dc)
 		{
-			d.enabled = e;
+			d.enabled = enable;
 		}
 	}
 }
