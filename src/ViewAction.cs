@@ -64,11 +64,11 @@ public class ViewAction : MonoBehaviour {
 
 
 				
-				bool b = Physics.Raycast(new Ray(transform.position, (o.transform.position-transform.position).normalized),out hit,fieldOfViewRadius,viewMask);
+				bool hasHit = Physics.Raycast(new Ray(transform.position, (o.transform.position-transform.position).normalized),out hit,fieldOfViewRadius,viewMask);
 
 				// Seen only if the first thing the ray hits is the collider itself; anything in
 				// between blocks the view.
-				if(b && hit.collider == o)
+				if(hasHit && hit.collider == o)
 				{
 					Debug.DrawLine(transform.position,o.transform.position);
 
