@@ -8,12 +8,12 @@ public class ZombiBrain : MonoBehaviour
 
 	private static Transform player = null;
 
-	private float sign;
+	private float phase;
 	// Use this for initialization
 	void Start ()
 	{
 
-		sign = 1;
+		phase = 1;
 		walk = false;
 		// Both bounds are 1, so speed always starts at 1.
 		speed = Random.Range(1f,1f);
@@ -25,11 +25,11 @@ public class ZombiBrain : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		// sign acts as a one-shot flag: once the player is behind in z, speed is multiplied by 4.5
+		// phase acts as a one-shot flag: once the player is behind in z, speed is multiplied by 4.5
 		// only once.
-		if (sign == 1) {
+		if (phase == 1) {
 			if (player.transform.position.z < transform.position.z) {
-				sign = 2;
+				phase = 2;
 				speed *= 4.5f;
 			}
 		}
