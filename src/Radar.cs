@@ -24,7 +24,7 @@ public class Radar : MonoBehaviour {
             return;
         RadarItemView view = new RadarItemView();
         view.target = item.transform;
-        view.view = (Transform)Instantiate(_instance.dotPrefab).transform;
+        view.view = Instantiate(_instance.dotPrefab).transform;
         view.view.parent = _instance.transform;
         view.view.localScale = _instance.dotPrefab.transform.localScale;
         view.view.localEulerAngles = new Vector3();
