@@ -49,14 +49,14 @@ public class Room : MonoBehaviour
 		float deltaAngle = newAngle - rotateAboutY;
 
 		// Three degrees of turn shift the room by one unit.
-		float sdfd = dist + deltaAngle / 3;
+		float newDist = dist + deltaAngle / 3;
 		rotateAboutY = playerVision.transform.localEulerAngles.y;
 		// Slides while within maxDist or when heading back inside; past the limit, turning rotates
 		// the room instead.
-		if (Mathf.Abs (dist) < maxDist || (Mathf.Abs (dist) >= maxDist && Mathf.Abs (sdfd) < maxDist)) {
-			if (Mathf.Abs (sdfd) > maxDist)
-				sdfd = Mathf.Sign (sdfd) * maxDist;
-			dist = sdfd;
+		if (Mathf.Abs (dist) < maxDist || (Mathf.Abs (dist) >= maxDist && Mathf.Abs (newDist) < maxDist)) {
+			if (Mathf.Abs (newDist) > maxDist)
+				newDist = Mathf.Sign (newDist) * maxDist;
+			dist = newDist;
 			transform.localPosition = new Vector3 (dist, 0, 0);
 		} else {
 			transform.parent.RotateAround (playerVision.transform.position, Vector3.up, deltaAngle);
