@@ -105,18 +105,17 @@ public class MoveController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The "Horizontal" axis feeds X movement and "Vertical" feeds Y movement despite the local
-        // variable names.
-        float vertical = UnityEngine.Input.GetAxis("Horizontal");
-        if (vertical != 0)
-        {
-            NavMeshMoveX(vertical);
-        }
-
-        float horizontal = UnityEngine.Input.GetAxis("Vertical");
+        // The "Horizontal" axis feeds X movement and "Vertical" feeds Y movement.
+        float horizontal = UnityEngine.Input.GetAxis("Horizontal");
         if (horizontal != 0)
         {
-            NavMeshMoveY(horizontal);
+            NavMeshMoveX(horizontal);
+        }
+
+        float vertical = UnityEngine.Input.GetAxis("Vertical");
+        if (vertical != 0)
+        {
+            NavMeshMoveY(vertical);
         }
 
         if (UnityEngine.Input.GetButtonDown("Jump")){
