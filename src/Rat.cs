@@ -171,21 +171,21 @@ public class Rat : MonoBehaviour, IFireable
         if (collider.GetComponent<HitArea>())
         {
             SimpleAI simple = null;
-            bool goToUp = false;
+            bool searchDone = false;
 
             var t = collider.transform;
-            while (!goToUp)
+            while (!searchDone)
             {
                 t = t.parent;
                 if (t == null)
                 {
-                    goToUp = true;
+                    searchDone = true;
                 }
                 else
                 {
                     simple = t.GetComponent<SimpleAI>();
                     if (simple != null)
-                        goToUp = true;
+                        searchDone = true;
                 }
                 
             }
