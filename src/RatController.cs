@@ -31,14 +31,14 @@ public class RatController : MonoBehaviour
         yield return new WaitForSeconds(10f);
         // Destroyed rats compare equal to null in Unity, so dead ones are dropped from the list
         // here.
-        var tempList = new List<Rat>();
+        var aliveRats = new List<Rat>();
         foreach (var rat in AllRats)
         {
             if (rat == null)
                 continue;
-            tempList.Add(rat);
+            aliveRats.Add(rat);
         }
-        AllRats = tempList;
+        AllRats = aliveRats;
         if (AllRats.Count < RatsCount)
         {
             var needAdd = RatsCount - AllRats.Count;
