@@ -156,9 +156,9 @@ public class MovingObject : MonoBehaviour {
 	public void MoveTo(Transform _target) {
 		_canMove = true;
 		if (_target != null) {
-			NavMeshAgent otherMovingObject = _target.GetComponent <NavMeshAgent>();
+			NavMeshAgent otherAgent = _target.GetComponent <NavMeshAgent>();
 			// A target with no NavMeshAgent adds no radius.
-			navMeshOfOtherTarget = otherMovingObject != null ? otherMovingObject.radius : 0;
+			navMeshOfOtherTarget = otherAgent != null ? otherAgent.radius : 0;
 			target = _target;
 			agent.SetDestination(_target.position);
 		}else {
