@@ -53,9 +53,9 @@ public class RemoveFromLook : MonoBehaviour {
     void makeNewZombie()
     {
         var parent = transform.parent;
-        var zomb = parent.GetComponent<StageTriggerWave>().ZombiePrefab;
-        var z = zomb[Random.Range(0, zomb.Count)];
-        var newZ = (GameObject)Object.Instantiate(z);
+        var prefabs = parent.GetComponent<StageTriggerWave>().ZombiePrefab;
+        var prefab = prefabs[Random.Range(0, prefabs.Count)];
+        var newZ = (GameObject)Object.Instantiate(prefab);
         newZ.transform.parent = parent;
         newZ.transform.position = myTransform.position;
         // Half of the replacements start aggressive toward the player.
