@@ -25,7 +25,7 @@ public class MovingObject : MonoBehaviour {
 
 	public Vector3 offsetV = new Vector3(0, 0, 0);
 
-	private float navMeshOfOtherTarget;
+	private float otherAgentRadius;
 	protected bool _canMove = true;
 
 	private bool positionSetDone;
@@ -107,7 +107,7 @@ public class MovingObject : MonoBehaviour {
 				// With radii 0.5, 0.3 and target 0.5, the stop distance is 0.5 + 0.3 + 0.1 + 0.5 +
 				// 0.1 = 1.5.
 				if (!agent.pathPending 
-				    && agent.remainingDistance <= agent.radius + obstacle.radius + 0.1f + navMeshOfOtherTarget + 0.1f) {
+				    && agent.remainingDistance <= agent.radius + obstacle.radius + 0.1f + otherAgentRadius + 0.1f) {
 					_targetSpeed = 0;
 					// A partial or invalid path raises OnDeadLockReached instead; either event
 					// repeats each frame the condition holds.
@@ -158,7 +158,7 @@ public class MovingObject : MonoBehaviour {
 		if (_target != null) {
 			NavMeshAgent otherAgent = _target.GetComponent <NavMeshAgent>();
 			// A target with no NavMeshAgent adds no radius.
-			navMeshOfOtherTarget = otherAgent != null ? otherAgent.radius : 0;
+			otherAgentRadius = otherAgent != null ? otherAgent.radius : 0;
 			target = _target;
 			agent.SetDestination(_target.position);
 		}else {

@@ -23,7 +23,7 @@ public class SimpleMove : MonoBehaviour
 
     private float _currentSpeed;
 
-    private float navMeshOfOtherTarget;
+    private float otherAgentRadius;
     
     public bool CanMove
     {
@@ -106,7 +106,7 @@ public class SimpleMove : MonoBehaviour
             }
             // Arrival threshold is own radius plus the target agent's radius plus 0.2; a partial
             // or invalid path counts as a dead lock.
-            if (agent.hasPath && !agent.pathPending && agent.remainingDistance <= agent.radius + navMeshOfOtherTarget + 0.2f)
+            if (agent.hasPath && !agent.pathPending && agent.remainingDistance <= agent.radius + otherAgentRadius + 0.2f)
             {
                 if (agent.pathStatus == UnityEngine.AI.NavMeshPathStatus.PathComplete)
                 {
@@ -147,7 +147,7 @@ public class SimpleMove : MonoBehaviour
         if(_target != null)
         {
             NavMeshAgent otherAgent = _target.GetComponent<NavMeshAgent>();
-            navMeshOfOtherTarget = otherAgent != null ? otherAgent.radius : 0;
+            otherAgentRadius = otherAgent != null ? otherAgent.radius : 0;
             target = _target;
             animator.SetFloat("Speed", 0.4f);
             animator.speed = speedCoef;
